@@ -250,6 +250,7 @@ public class AudioManager : MonoBehaviour
 			{
 				Debug.Log("SoundName => "+SoundName);
 				Debug.Log("C_SoundClass[ Index ].SoundName => "+C_SoundClass[ii].SoundName);
+				C_SoundClass[ii].ASource.loop = bLoopFlg;
 			}
 		}
 	}

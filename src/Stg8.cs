@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using MyLib;
-using MyLib.MyDT;
+using static MyLib.MyDT;
 
 /* ************************************************ */
 /*                  Stg8 - 8_透明な箱                  */

@@ -1,0 +1,92 @@
+// Stand-in for Unity's value types and maths: Vector2, Vector3, Color, Color32, Rect, Mathf and
+// Random (integer Range excludes the upper bound, float Range includes it).
+using System;
+
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public float x, y;
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
+		public static Vector2 one { get { return new Vector2(1f, 1f); } }
+		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
+		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+		public static bool operator ==(Vector2 a, Vector2 b) { return a.x == b.x && a.y == b.y; }
+		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
+		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
+		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+		public override bool Equals(object o) { return o is Vector2 v && v == this; }
+		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2; }
+		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ")"; }
+	}
+
+	public struct Vector3
+	{
+		public float x, y, z;
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3(float x, float y) : this(x, y, 0f) { }
+		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
+		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Vector3 v && v == this; }
+		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
+		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
+	}
+
+	public struct Color
+	{
+		public float r, g, b, a;
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+		public static Color white { get { return new Color(1f, 1f, 1f); } }
+		public static Color black { get { return new Color(0f, 0f, 0f); } }
+		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+		public override string ToString() { return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")"; }
+	}
+
+	public struct Color32
+	{
+		public byte r, g, b, a;
+		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public static implicit operator Color32(Color c)
+		{
+			return new Color32(To8(c.r), To8(c.g), To8(c.b), To8(c.a));
+		}
+		static byte To8(float f) { return (byte)Math.Round(Math.Clamp(f, 0f, 1f) * 255f); }
+		public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
+	}
+
+	public struct Rect
+	{
+		public float x, y, width, height;
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+	}
+
+	public static class Mathf
+	{
+		public static int Max(int a, int b) { return a > b ? a : b; }
+		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
+		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Abs(int v) { return Math.Abs(v); }
+		public static float Abs(float v) { return Math.Abs(v); }
+		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
+		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
+		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+		// Unity rounds halves to the even number
+		public static float Round(float f) { return (float)Math.Round(f); }
+	}
+
+	public static class Random
+	{
+		static readonly System.Random rng = new System.Random();
+		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+	}
+}
