@@ -125,13 +125,13 @@ static class Scenes
 		return bm;
 	}
 
-	static void Fade(GameObject go, float from, float to)
+	internal static void Fade(GameObject go, float from, float to, bool running = false)
 	{
 		go.AddComponent<UISprite>().alpha = from;
 		TweenAlpha ta = go.AddComponent<TweenAlpha>();
 		ta.from = from;
 		ta.to = to;
-		ta.enabled = false;
+		ta.enabled = running;
 	}
 
 	// a private [SerializeField] as the inspector sets it

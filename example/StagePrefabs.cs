@@ -42,13 +42,13 @@ public static class StagePrefabs
 			Host.RegisterPrefab(p, go => { });
 
 		// sprites with an alpha tween (1 s): from, to, and whether it runs from the start
-		Host.RegisterPrefab("Bg_still/bg_kabin", go => Fade(go, 0f, 1f, false));		// Stg6 scKaisou starts it
-		Host.RegisterPrefab("Bg_still/bg_room", go => Fade(go, 0f, 1f, true));			// Stg6 sets from = 1 at once
-		Host.RegisterPrefab("Bg_still/still_child", go => Fade(go, 1f, 0f, false));		// Stg9 row 26 starts it
-		Host.RegisterPrefab("Common/BlackScreen", go => Fade(go, 1f, 0f, false));		// Stg8 lifts it after talk 2
-		Host.RegisterPrefab("Common/BlackFadeInNoDes", go => Fade(go, 0f, 1f, true));	// placed by hand, never started
-		Host.RegisterPrefab("Common/RedFadeOut", go => Fade(go, 1f, 0f, true));
-		Host.RegisterPrefab("Common/RedFadeInOut", go => Fade(go, 0f, 1f, true));
+		Host.RegisterPrefab("Bg_still/bg_kabin", go => Scenes.Fade(go, 0f, 1f, false));		// Stg6 scKaisou starts it
+		Host.RegisterPrefab("Bg_still/bg_room", go => Scenes.Fade(go, 0f, 1f, true));			// Stg6 sets from = 1 at once
+		Host.RegisterPrefab("Bg_still/still_child", go => Scenes.Fade(go, 1f, 0f, false));		// Stg9 row 26 starts it
+		Host.RegisterPrefab("Common/BlackScreen", go => Scenes.Fade(go, 1f, 0f, false));		// Stg8 lifts it after talk 2
+		Host.RegisterPrefab("Common/BlackFadeInNoDes", go => Scenes.Fade(go, 0f, 1f, true));	// placed by hand, never started
+		Host.RegisterPrefab("Common/RedFadeOut", go => Scenes.Fade(go, 1f, 0f, true));
+		Host.RegisterPrefab("Common/RedFadeInOut", go => Scenes.Fade(go, 0f, 1f, true));
 	}
 
 	static void Part(GameObject bg, string spec)
@@ -60,14 +60,5 @@ public static class StagePrefabs
 		go.AddComponent<UISprite>().enabled = on;
 		if (!spec.Contains(".")) go.AddComponent<BoxCollider>().enabled = on;
 		if (spec.Contains("-")) go.SetActive(false);
-	}
-
-	static void Fade(GameObject go, float from, float to, bool running)
-	{
-		go.AddComponent<UISprite>().alpha = from;
-		TweenAlpha ta = go.AddComponent<TweenAlpha>();
-		ta.from = from;
-		ta.to = to;
-		ta.enabled = running;
 	}
 }
