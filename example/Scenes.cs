@@ -15,7 +15,8 @@ static class Scenes
 		Host.RegisterScene("GameOver", GameOver);
 		Host.RegisterScene("Ending", Ending);
 		foreach (string s in new[] { "Load", "Title", "Opening" }) Host.RegisterScene(s, () => { });
-		Host.RegisterScene("Game", () => { });	// >>> when example/GameScene.cs exists, replace this line with: GameScene.Register(); StagePrefabs.Register(); <<<
+		GameScene.Register();
+		StagePrefabs.Register();
 
 		// blank placeholders: a black sprite fading in (0→1) or out (1→0), off until the code enables it
 		Host.RegisterPrefab("Common/BlackFadeIn", go => Fade(go, 0f, 1f));

@@ -218,7 +218,8 @@ public class Stg6 : StgBase
             // Resumed play always starts with the search music, whatever was playing when saved.
             strNowBGM = "tansaku";
 
-            // ロード画面
+            // ロード画面 (mend: set before loadBg, which builds the classroom from this flag)
+            bScTalkStart = true;
             loadBg();
             // 会話スタート
             loadTalk();
@@ -424,11 +425,12 @@ public class Stg6 : StgBase
         }
         // The first branch charges before Item16 has been shown to Chara9. The second branch
         // charges again after it has been shown, but only in Teiji mode.
-        if (iNowBg == 4 && goChara.name == "Chara9(Clone)" && listItem.Contains("Item16") && bTalk1Chara9Talked && bTalk2Chara9Talked
+        // (mend: goChara != null, as beside; room 4 has no character after a common talk)
+        if (iNowBg == 4 && goChara != null && goChara.name == "Chara9(Clone)" && listItem.Contains("Item16") && bTalk1Chara9Talked && bTalk2Chara9Talked
             && bTalk3Chara9Talked && !bItem16Use) {
             GC_GameManager.goPowerGauge.GetComponent<UISprite>().fillAmount -= 0.1f;
             fDownPower = -0.1f;
-        } else if (iNowBg == 4 && goChara.name == "Chara9(Clone)" && listItem.Contains("Item16") && bTalk1Chara9Talked && bTalk2Chara9Talked
+        } else if (iNowBg == 4 && goChara != null && goChara.name == "Chara9(Clone)" && listItem.Contains("Item16") && bTalk1Chara9Talked && bTalk2Chara9Talked
             && bTalk3Chara9Talked && bItem16Use && bTeijiMode) {
             GC_GameManager.goPowerGauge.GetComponent<UISprite>().fillAmount -= 0.1f;
             fDownPower = -0.1f;
@@ -755,6 +757,7 @@ public class Stg6 : StgBase
                 if (!bTalk1Chara5Talked || !bTalk2Chara5Talked) {
                     if (bFirstShowPlace7) {
                         setBottomObj("Chara/Chara5", ref goChara);
+                        setTalkFukidasi("Chara5"); // (mend: the balloon, as every other placement)
                     }
                 }
                 break;
@@ -1561,7 +1564,7 @@ public class Stg6 : StgBase
                 uilZmFileLabelDetail.text = "案發當時在圖書館。個性老實。";
                 break;
             case "Chara13":
-                uilZmFileLabelDetail.text = "東遺體在東校舍視聽教室被發現。";
+                uilZmFileLabelDetail.text = "遺體在東校舍視聽教室被發現。"; // (mend: a stray 東, as Chara2)
                 break;
             case "Chara66":
                 uilZmFileLabelDetail.text = "這神出鬼沒的孩子，到底是什麼人呢…";
@@ -2696,6 +2699,8 @@ public class Stg6 : StgBase
                 }
                 if (strCharaNum == "9" && bItem16Use) {
                     ctrlTalk(651, true, true);
+                } else if (strCharaNum == "9") {
+                    ctrlTalk(826, true, true); // (mend: the default reply; no branch left the buttons gray)
                 }
                 break;
             case "Item16":
@@ -2816,7 +2821,8 @@ public class Stg6 : StgBase
         // while Item16 is still unpresented. This happens only when the menu closes without an
         // item or character being used. It must run before bUsingItem and bUsingChara are cleared
         // below.
-        if (iNowBg == 4 && goChara.name == "Chara9(Clone)" && listItem.Contains("Item16") && bTalk1Chara9Talked && bTalk2Chara9Talked
+        // (mend: goChara != null, as in setFileMenuOpt)
+        if (iNowBg == 4 && goChara != null && goChara.name == "Chara9(Clone)" && listItem.Contains("Item16") && bTalk1Chara9Talked && bTalk2Chara9Talked
             && bTalk3Chara9Talked && !bItem16Use && !bUsingItem && !bUsingChara) {
             GC_GameManager.goPowerGauge.GetComponent<UISprite>().fillAmount += 0.1f;
             fDownPower = 0f;

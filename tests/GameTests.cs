@@ -222,6 +222,13 @@ public class GameTests
 	public void StartScreenShowsTheStageAndLeadsToTheGameOrTheOpening()
 	{
 		Boot();
+		// stage 1 on a first start: the opening
+		Host.LoadScene("GameStart");
+		Host.Run(1.1f);
+		Host.Tap("StartButton");
+		Host.Run(1.5f);
+		Assert.Equal("Opening", Application.loadedLevelName);
+
 		AppManager.instance.iChallengeStgNum = 6;
 		Host.LoadScene("GameStart");
 		Host.Frame();
@@ -231,14 +238,6 @@ public class GameTests
 		Assert.True(Host.Tap("StartButton"));
 		Host.Run(1.5f);
 		Assert.Equal("Game", Application.loadedLevelName);
-
-		// stage 1 on a first start: the opening
-		AppManager.instance.iChallengeStgNum = 1;
-		Host.LoadScene("GameStart");
-		Host.Run(1.1f);
-		Host.Tap("StartButton");
-		Host.Run(1.5f);
-		Assert.Equal("Opening", Application.loadedLevelName);
 	}
 
 	[Fact] // job 11
