@@ -36,6 +36,8 @@ static class Program
 			if (w.Length == 0 || w[0].StartsWith("#")) continue;
 			if (echo) Console.WriteLine("> " + line.Trim());
 			string arg = (w.Length > 1) ? w[1].Trim() : "";
+			string scene = Application.loadedLevelName;
+			List<string> before = View();
 			switch (w[0])
 			{
 				case "tap": Tap(arg); break;
@@ -60,6 +62,13 @@ static class Program
 				case "quit": Host.Quit(); return 0;
 				default: Console.WriteLine(Help); break;
 			}
+			// what changed in the same scene: objects gone (-), new or changed objects and texts (+)
+			if (w[0] != "show" && scene == Application.loadedLevelName)
+			{
+				List<string> after = View(), names = after.ConvertAll(l => l.Split(' ')[2]);
+				foreach (string l in before) if (!names.Contains(l.Split(' ')[2])) Console.WriteLine("-" + l);
+				foreach (string l in after) if (!before.Contains(l) && !l.EndsWith(" \"\"")) Console.WriteLine("+" + l);
+			}
 		}
 		Host.Quit();
 		return 0;
@@ -78,6 +87,12 @@ static class Program
 	static void Show()
 	{
 		Console.WriteLine("scene " + Application.loadedLevelName);
+		foreach (string l in View()) Console.WriteLine(l);
+	}
+
+	static List<string> View()
+	{
+		var lines = new List<string>();
 		foreach (GameObject go in Host.ActiveObjects())
 		{
 			string s = "  " + go.name;
@@ -85,7 +100,8 @@ static class Program
 			if (l != null) s += " \"" + l.text.Replace("\n", "\\n") + "\"";
 			UISprite sp = go.GetComponent<UISprite>();
 			if (sp != null) s += " [" + sp.spriteName + (sp.fillAmount < 1f ? " " + sp.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "") + "]";
-			Console.WriteLine(s);
+			lines.Add(s);
 		}
+		return lines;
 	}
 }

@@ -12,6 +12,8 @@ public class ItemManager : MonoBehaviour
 		if( GC_GameManager == null )
 			GC_GameManager = GameObject.Find("SceneManager").GetComponent<GameManager>();
 
+		// 拡大表示の背景ごと出す（閉じるのは destroyZmItem）
+		GC_GameManager.goZmItemBg.SetActive(true);
 		GameObject goZmItem = MyLib.MyMethod.setInstantiate("ZmItem/" + strItemName);
 		MyLib.MyMethod.setParrent(ref goZmItem, ref GC_GameManager.goZmItemBg);
 		MyLib.MyMethod.setLocalPosition(ref goZmItem, Vector3.zero);

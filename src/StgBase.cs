@@ -1001,7 +1001,6 @@ public class StgBase : MonoBehaviour {
 			goIcon.GetComponent<BoxCollider>().enabled = false;
 			GC_ItemManager.setZmItem(strName);
 			bZmItemSelect = true;
-			GC_GameManager.goZmItemBg.SetActive(true);
 			GC_GameManager.goBatuButton.SetActive(true);
 			if (bChara) {
 				setCharaText(strName);
