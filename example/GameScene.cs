@@ -4,6 +4,7 @@
 // ZmItem/*. Placeholders: only the objects, components and inspector values the scripts use.
 using MyLib;
 using UnityEngine;
+using static Scenes;
 
 public static class GameScene
 {
@@ -165,14 +166,6 @@ public static class GameScene
 	}
 
 	// ---- helpers ----
-
-	static GameObject Obj(string name, GameObject parent = null, bool active = true)
-	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.SetParent(parent.transform, false);
-		go.SetActive(active);
-		return go;
-	}
 
 	static UISprite Sprite(GameObject go) { return go.AddComponent<UISprite>(); }
 

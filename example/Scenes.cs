@@ -100,7 +100,7 @@ static class Scenes
 
 	// ---- helpers ----
 
-	static GameObject Obj(string name, GameObject parent = null, bool active = true)
+	internal static GameObject Obj(string name, GameObject parent = null, bool active = true)
 	{
 		var go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent.transform, false);

@@ -218,7 +218,7 @@ public class Stg6 : StgBase
             // Resumed play always starts with the search music, whatever was playing when saved.
             strNowBGM = "tansaku";
 
-            // ロード画面 (mend: set before loadBg, which builds the classroom from this flag)
+            // ロード画面 (loadBg builds the classroom from bScTalkStart, so it is set first)
             bScTalkStart = true;
             loadBg();
             // 会話スタート
@@ -425,7 +425,7 @@ public class Stg6 : StgBase
         }
         // The first branch charges before Item16 has been shown to Chara9. The second branch
         // charges again after it has been shown, but only in Teiji mode.
-        // (mend: goChara != null, as beside; room 4 has no character after a common talk)
+        // Room 4 has no character after a common talk, so goChara is checked first.
         if (iNowBg == 4 && goChara != null && goChara.name == "Chara9(Clone)" && listItem.Contains("Item16") && bTalk1Chara9Talked && bTalk2Chara9Talked
             && bTalk3Chara9Talked && !bItem16Use) {
             GC_GameManager.goPowerGauge.GetComponent<UISprite>().fillAmount -= 0.1f;
@@ -757,7 +757,7 @@ public class Stg6 : StgBase
                 if (!bTalk1Chara5Talked || !bTalk2Chara5Talked) {
                     if (bFirstShowPlace7) {
                         setBottomObj("Chara/Chara5", ref goChara);
-                        setTalkFukidasi("Chara5"); // (mend: the balloon, as every other placement)
+                        setTalkFukidasi("Chara5");
                     }
                 }
                 break;
@@ -1564,7 +1564,7 @@ public class Stg6 : StgBase
                 uilZmFileLabelDetail.text = "案發當時在圖書館。個性老實。";
                 break;
             case "Chara13":
-                uilZmFileLabelDetail.text = "遺體在東校舍視聽教室被發現。"; // (mend: a stray 東, as Chara2)
+                uilZmFileLabelDetail.text = "遺體在東校舍視聽教室被發現。";
                 break;
             case "Chara66":
                 uilZmFileLabelDetail.text = "這神出鬼沒的孩子，到底是什麼人呢…";
@@ -2700,7 +2700,7 @@ public class Stg6 : StgBase
                 if (strCharaNum == "9" && bItem16Use) {
                     ctrlTalk(651, true, true);
                 } else if (strCharaNum == "9") {
-                    ctrlTalk(826, true, true); // (mend: the default reply; no branch left the buttons gray)
+                    ctrlTalk(826, true, true);
                 }
                 break;
             case "Item16":
@@ -2821,7 +2821,6 @@ public class Stg6 : StgBase
         // while Item16 is still unpresented. This happens only when the menu closes without an
         // item or character being used. It must run before bUsingItem and bUsingChara are cleared
         // below.
-        // (mend: goChara != null, as in setFileMenuOpt)
         if (iNowBg == 4 && goChara != null && goChara.name == "Chara9(Clone)" && listItem.Contains("Item16") && bTalk1Chara9Talked && bTalk2Chara9Talked
             && bTalk3Chara9Talked && !bItem16Use && !bUsingItem && !bUsingChara) {
             GC_GameManager.goPowerGauge.GetComponent<UISprite>().fillAmount += 0.1f;

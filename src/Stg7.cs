@@ -137,12 +137,12 @@ public class Stg7 : StgBase
 				bSecondTeiji = true;
 				bThirdTeiji = true;	
 				bFourTeiji = true;
-				bFiveTeiji = iTalkSaveLastNum >= 513;	// (mend: Item18 clears the fifth at 513)
+				bFiveTeiji = iTalkSaveLastNum >= 513;	// Item18 clears the fifth at 513
 				return;
 			}else if(iTalkSaveLastNum > 260){
 				bFirstTeiji = true;
 				bSecondTeiji = true;			
-				bThirdTeiji = iTalkSaveLastNum >= 370;	// (mend: Item13 clears the third at 370)
+				bThirdTeiji = iTalkSaveLastNum >= 370;	// Item13 clears the third at 370
 				return;
 			}else if(iTalkSaveLastNum > 158){
 				bFirstTeiji = true;
@@ -991,7 +991,7 @@ public class Stg7 : StgBase
 				uilZmFileLabelDetail.text = "遺體在東校舍視聽教室被發現。";
 				break;
 			case "Chara3":
-				uilZmFileLabelDetail.text = "這神出鬼沒的孩子，到底是什麼人呢…";	// (mend: a stray 神, as Chara66)
+				uilZmFileLabelDetail.text = "這神出鬼沒的孩子，到底是什麼人呢…";
 				break;
 			case "Chara4":
 				uilZmFileLabelDetail.text = "知道案發當時我的行動。好像不能說話，正在進行筆談。";

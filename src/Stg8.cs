@@ -1147,7 +1147,7 @@ public class Stg8 : StgBase {
 			uilZmFileLabelDetail.text = "知道案發當時我的行動。好像不能說話，正在進行筆談。";
 			break;
 		case "Chara5":
-			uilZmFileLabelDetail.text = "事件的第一發現人，被認為是霸凌白兔的人。";	// (mend: a doubled 事, as Stg6)
+			uilZmFileLabelDetail.text = "事件的第一發現人，被認為是霸凌白兔的人。";
 			break;
 		case "Chara6":
 			uilZmFileLabelDetail.text = "精神審判的檢察官，巧言善辯，善於誘導他人。";
@@ -1162,7 +1162,7 @@ public class Stg8 : StgBase {
 			uilZmFileLabelDetail.text = "掌管精神審判的國王，據說沒有人可以反抗他。";
 			break;
 		case "Chara12":
-			uilZmFileLabelDetail.text = "案發當時在圖書館。個性老實。";	// (mend: was Chara4's text, as Stg6 and Stg7 have it)
+			uilZmFileLabelDetail.text = "案發當時在圖書館。個性老實。";
 			break;
 		case "Chara13":
 			uilZmFileLabelDetail.text = "遺體在東校舍視聽教室被發現。";
@@ -2276,7 +2276,7 @@ public class Stg8 : StgBase {
 
 			} else if( strCharaNum == "9" && bItem16Use ) {
 				ctrlTalk( 651, true, true );
-			} else if( strCharaNum == "9" ) {	// (mend: the default reply; no branch left the buttons gray)
+			} else if( strCharaNum == "9" ) {	// Item17 before Item16: the default reply
 				ctrlTalk( 837, true, true );
 			}
 			break;

@@ -75,7 +75,6 @@ public class Stg9 : StgBase {
         AudioManager.instance._SetData("horror_usagi", enumSoundType.BGM, false, 0.3f, true);
         AudioManager.instance._Play("kanasimi");
         strNowBGM = "kanasimi";
-        // (mend: setAddFile was called here too, listing every item twice; a new game adds the file below)
         // Flag 1 restores the background and resumes the saved talk.
         if (iFirstStartFlg == 1) {
             loadBg();
@@ -840,7 +839,7 @@ public class Stg9 : StgBase {
                 uilZmFileLabelDetail.text = "知道案發當時我的行動。好像不能說話，正在進行筆談。";
                 break;
             case "Chara5":
-                uilZmFileLabelDetail.text = "事件的第一發現人，被認為是霸凌白兔的人。"; // (mend: a doubled 事, as Stg6)
+                uilZmFileLabelDetail.text = "事件的第一發現人，被認為是霸凌白兔的人。";
                 break;
             case "Chara6":
                 uilZmFileLabelDetail.text = "精神審判的檢察官，巧言善辯，善於誘導他人。";
@@ -855,7 +854,7 @@ public class Stg9 : StgBase {
                 uilZmFileLabelDetail.text = "掌管精神審判的國王，據說沒有人可以反抗他。";
                 break;
             case "Chara12":
-                uilZmFileLabelDetail.text = "案發當時在圖書館。個性老實。"; // (mend: was Chara4's text, as Stg6 and Stg7 have it)
+                uilZmFileLabelDetail.text = "案發當時在圖書館。個性老實。";
                 break;
             case "Chara13":
                 uilZmFileLabelDetail.text = "遺體在東校舍視聽教室被發現。";
@@ -1909,7 +1908,7 @@ public class Stg9 : StgBase {
         // Ending talk 201 leads to the closing town scene. Any other ending turns the typer off
         // and clears the reference, so ctrlTalkOpTeist activates it again next time.
         if (strArrArg[0] == "201") {
-            GC_GameManager.C_TalkObj.goTap.SetActive(false); // (mend: a second tap started the town scene and the stage end twice)
+            GC_GameManager.C_TalkObj.goTap.SetActive(false); // one tap only: the town scene and the stage end start once
             StartCoroutine("scLastTalk", 2.9f);
             return;
         }
