@@ -314,10 +314,16 @@ public class StgBase : MonoBehaviour {
 
 	/// <summary>
 	/// Flg列でタップを決める。"Next":次の行 "":終了 "StgEnd":ステージ終了 "Question":設問 "Wrong":間違い探し
+	/// "Common":調べる・考える会話は終了、ストーリーの会話は次の行へ
 	/// 終了の仲間 "Teiji":終了後に提示（ファイル） "Event":終了後にイベント2
 	/// </summary>
 	private void setTalkFlg(int iTalkNo, string strNextFunc, string strEndFunc) {
 		switch (strStgLoadText[iTalkNo, (int)eCommType.Enum_flg]) {
+			case "Common":
+				if (strNextFunc != "setNextTalk") {
+					goto default;
+				}
+				goto case "Next";
 			case "Next":
 				MyMethod.setBm(ref GC_GameManager.C_TalkObj.goTap, strNextFunc, MyDT.EnumBtnTarget.SceneManager, new string[] { (iTalkNo + 1).ToString() }, false);
 				break;
