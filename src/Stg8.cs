@@ -1780,7 +1780,8 @@ public class Stg8 : StgBase {
 	protected override IEnumerator scPlace5Talk(float fTime) {
 		setButtonColorGray();
 		yield return new WaitForSeconds(2);
-		ctrlTalk( 327, true, true );
+		// Place 5's first-visit talk is 236, as in scMoveStg. Row 327 lies inside talk 272.
+		ctrlTalk( 236, true, true );
 		bFirstShowPlace5 = true;
 		PPManager.instance.setPPFirstPlace(5);
 	}

@@ -328,6 +328,10 @@ public class StgBase : MonoBehaviour {
 				MyMethod.setBm(ref GC_GameManager.C_TalkObj.goTap, strNextFunc, MyDT.EnumBtnTarget.SceneManager, new string[] { (iTalkNo + 1).ToString() }, false);
 				break;
 			case "StgEnd":
+				// ゲームオーバーの会話ではステージは終わらない（Stg8 はオープニングテキストと共用）
+				if (bGameOverTextStart) {
+					goto default;
+				}
 				setEndStg();
 				break;
 			case "Question":

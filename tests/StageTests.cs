@@ -170,6 +170,19 @@ public class StageTests : IDisposable
 	}
 
 	[Fact]
+	public void Stage8TheDoorsCommonTalkEndsAt332AndTalk272PassesItToTheEnd()
+	{
+		Resume(8, 264, 5, 1f, "FirstPlace5");
+		Tap("SearchButton");
+		Tap("sityoukaku_tobira");
+		Assert.Equal("Stg8 talk 332", EndTalk());
+		Host.Run(6f);
+		Assert.Equal("Stg8 talk 272", Text());
+		PlayUntil("GameStart");		// 272 … 332 … 335, the full-screen text 344 … 357
+		Assert.Equal(8, PlayerPrefs.GetInt("ClearStgNum"));
+	}
+
+	[Fact]
 	public void NextChainsRowByRowTapsWaitForTheTypingAndTheLastRowEndsTheTalk()
 	{
 		Resume(6, 163, 4, 1f, "FirstPlace4");
