@@ -237,6 +237,9 @@ public class StageTests : IDisposable
 		Resume(6, 799, 1, 1f);
 		Host.Run(1f);
 		Assert.Equal("Stg6 talk 810", EndTalk());
+		Host.Run(3.5f);		// event 2
+		Assert.Equal("Stg6 talk 811", Text());
+		Assert.Equal("Stg6 talk 825", EndTalk());
 		Assert.Equal(6, PlayerPrefs.GetInt("ClearStgNum"));
 		Assert.Equal(7, PlayerPrefs.GetInt("ChallengeStgNum"));
 		Assert.False(PlayerPrefs.HasKey("Start"));
