@@ -57,19 +57,6 @@ namespace UnityEngine
 
 		public T[] GetComponents<T>() { return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<T>(components)); }
 
-		public T GetComponentInChildren<T>()
-		{
-			T t = GetComponent<T>();
-			if (t != null) return t;
-			foreach (Transform c in transform.children)
-			{
-				if (!c.gameObject.activeSelfField) continue;
-				t = c.gameObject.GetComponentInChildren<T>();
-				if (t != null) return t;
-			}
-			return default(T);
-		}
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type type)

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop and scene: the frame loop and the lifecycle calls
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnLevelWasLoaded,
+// (Awake, OnEnable, Start, Update, OnDisable, OnDestroy, OnLevelWasLoaded,
 // OnApplicationPause, OnApplicationQuit, by name through reflection). The public part is the
 // host's API: register scenes and prefabs, load a scene, run frames, deliver taps.
 using System;
@@ -79,7 +79,6 @@ namespace UnityEngine
 				}
 			}
 			coroutines.RemoveAll(c => c.done);
-			foreach (MonoBehaviour mb in Behaviours(true)) if (mb.live && mb.started) Message(mb, "LateUpdate", null);
 			EndOfFrame();
 		}
 

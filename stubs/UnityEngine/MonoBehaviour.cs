@@ -1,7 +1,7 @@
 // Stand-in for Unity's MonoBehaviour and its coroutines: the engine calls Awake, OnEnable, Start,
 // Update, ... by name (see Host); StartCoroutine runs an enumerator to its first yield at once and
 // resumes it on later frames as its yields ask (null or a number: next frame; WaitForSeconds: after
-// that much game time; a Coroutine, IEnumerator or WWW: when it has finished).
+// that much game time; a Coroutine or IEnumerator: when it has finished).
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -56,14 +56,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine co in Host.coroutines) if ((object)co.owner == this) co.done = true;
 		}
-
-		public void Invoke(string methodName, float time) { StartCoroutine(Invoked(methodName, time)); }
-
-		IEnumerator Invoked(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Host.Message(this, methodName, null);
-		}
 	}
 
 	public class YieldInstruction { }
@@ -83,15 +75,14 @@ namespace UnityEngine
 		internal bool done;
 		internal int yieldFrame;
 		internal double until;
-		internal object waitFor;	// Coroutine or WWW
+		internal Coroutine waitFor;
 
 		internal bool Ready
 		{
 			get
 			{
-				if (waitFor is Coroutine c) return c.done;
+				if (waitFor != null) return waitFor.done;
 				if (Host.frame <= yieldFrame) return false;
-				if (waitFor is WWW w) return w.isDone;
 				return Host.time >= until - 1e-5;
 			}
 		}
@@ -115,7 +106,7 @@ namespace UnityEngine
 				object y = e.Current;
 				if (y is IEnumerator nested) { stack.Push(nested); continue; }
 				yieldFrame = Host.frame;
-				waitFor = y is Coroutine || y is WWW ? y : null;
+				waitFor = y as Coroutine;
 				until = y is WaitForSeconds s ? Host.time + s.seconds : 0;
 				if (y is Coroutine other && other.done && other != this) continue;
 				return;

@@ -58,11 +58,6 @@ namespace UnityEngine
 			return (Object)map[original];
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Instantiate((Object)original);
-		}
-
 		static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs)
 		{
 			var dst = new GameObject(src.name, false);

@@ -26,8 +26,6 @@ namespace UnityEngine
 			return loaded[path] = asset;
 		}
 
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
 
