@@ -22,8 +22,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public void SendMessage(string methodName) { go.Send(methodName, null, true); }
-		public void SendMessage(string methodName, object value) { go.Send(methodName, value, true); }
 	}
 
 	public class Behaviour : Component

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Console.WriteLine("[Warning] " + message); }
 		public static void LogError(object message) { Console.WriteLine("[Error] " + message); }
 	}
 

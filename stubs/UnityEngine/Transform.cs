@@ -43,10 +43,6 @@ namespace UnityEngine
 			Host.Refresh(gameObject);
 		}
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) { return children[index]; }
-
 		// a direct child by name, or a path "a/b"; inactive children count too
 		public Transform Find(string name)
 		{
