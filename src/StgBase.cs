@@ -122,6 +122,7 @@ public class StgBase : MonoBehaviour {
 	private bool bTalkName = true;				// 名前を出すか
 	private bool bMovePlace;					// 移動中（次の setObjBg で movePlaceOpt）
 	private bool bStartEvent2;					// 会話終了後にイベント2
+	private List<string> listAnsweredQuestion = new List<string>();	// 答えた設問（見出し）
 	private const int iCharaDepth = 65;			// キャラの深度（マスク64の上、グレー67・69の下）
 	private const int iMaxItem = 24;			// ファイルに入るアイテム数
 	private const int iMaxChara = 66;			// キャラ番号（Chara66 まで）
@@ -571,14 +572,23 @@ public class StgBase : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// 設問の答えボタン
+	/// 設問の答えボタン。表示用ゲージの予告分は戻し、fDownPower は同じ設問にまた答えたとき
+	/// （間違えた答えで設問に戻ってきたとき）だけ保存用ゲージに反映する
 	/// </summary>
 	protected void setQuestionSelect(string[] strArrArg) {
 		if (chkTyping()) {
 			return;
 		}
 		AudioManager.instance._Play("button");
+		setDownPower();		// 開いたままのファイルの分は先に反映
+		string strQuestion = goQuestionText.GetComponent<UILabel>().text;
+		bool bAnsweredBefore = listAnsweredQuestion.Contains(strQuestion);
+		listAnsweredQuestion.Add(strQuestion);
+		GC_GameManager.goPowerGauge.GetComponent<UISprite>().fillAmount = GC_GameManager.goPowerGaugeHide.GetComponent<UISprite>().fillAmount;
 		setQuestionAns(strArrArg);
+		if (!bAnsweredBefore) {
+			fDownPower = 0f;
+		}
 		setDownPower();
 	}
 	#endregion
@@ -844,7 +854,7 @@ public class StgBase : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// fDownPower を保存用ゲージに（表示用がまだなら表示用にも）反映して保存
+	/// fDownPower を保存用ゲージに（表示用がまだなら表示用にも）反映（保存はステージのセーブで）
 	/// </summary>
 	private void setDownPower() {
 		if (fDownPower == 0f) {
@@ -859,7 +869,6 @@ public class StgBase : MonoBehaviour {
 			uisPower.fillAmount = uisPowerHide.fillAmount;
 		}
 		fDownPower = 0f;
-		PPManager.instance.setPPPower((float)System.Math.Round(uisPowerHide.fillAmount, 2));
 		chkPower(uisPowerHide.fillAmount);
 	}
 

@@ -219,16 +219,24 @@ public class StageTests : IDisposable
 	}
 
 	[Fact]
-	public void AQuestionAnswerStartsItsTalkAndBooksItsCost()
+	public void AQuestionAnswerStartsItsTalkAndCostsOnlyWhenTheQuestionComesBack()
 	{
 		Resume(7, 71, 12, 1f);
 		Assert.Equal("Stg7 talk 72", EndTalk());		// the question row takes no tap
-		Assert.Equal(0.8f, Power("PowerGauge"), 3);
+		Assert.Equal(0.8f, Power("PowerGauge"), 3);		// its cost is shown
 		Tap("QuestionAns1");
 		Host.Run(1f);
 		Assert.Equal("Stg7 talk 81", Text());
 		Assert.Null(GameObject.Find("QuestionMenu(Clone)"));
-		Assert.Equal(0.8f, PlayerPrefs.GetFloat("Power"), 3);
+		Assert.Equal(1f, Power("PowerGauge"), 3);		// and given back
+
+		// the wrong answer leads back to the question: answered again, the cost lands
+		Assert.Equal("Stg7 talk 95", EndTalk());
+		Tap("QuestionAns3");
+		Host.Run(1f);
+		Assert.Equal("Stg7 talk 146", Text());
+		Assert.Equal(0.8f, Power("PowerGaugeHide"), 3);
+		Assert.Equal(1f, PlayerPrefs.GetFloat("Power"), 3);		// Stg7 saves it with its next save point
 	}
 
 	[Fact]
@@ -284,7 +292,7 @@ public class StageTests : IDisposable
 		Tap("Chara9(Clone)");
 		Host.Run(1f);
 		Assert.Equal("Stg6 talk 826", Text());
-		Assert.Equal(0.9f, PlayerPrefs.GetFloat("Power"), 3);
+		Assert.Equal(0.9f, Power("PowerGaugeHide"), 3);
 		EndTalk();
 
 		// the right one starts its talk and saves the use
@@ -334,18 +342,18 @@ public class StageTests : IDisposable
 	}
 
 	[Theory]
-	[InlineData("Trigger", "Stg7 talk 132", 0.35f)]
-	[InlineData("Bg01", "Stg7 talk 207", 0.25f)]
+	[InlineData("Trigger", "Stg7 talk 132", 0.55f)]
+	[InlineData("Bg01", "Stg7 talk 207", 0.45f)]
 	public void Stage7WrongModeRewardsTheRightSpotAndChargesAMiss(string spot, string reply, float power)
 	{
 		Resume(7, 111, 12, 0.5f);
 		Assert.Equal("Stg7 talk 118", EndTalk());
-		Tap("QuestionAns4");		// costs 0.2
+		Tap("QuestionAns4");
 		Assert.Equal("Stg7 talk 131", EndTalk());		// the wrong mode row takes no tap
 		Assert.True(Host.Tap(spot, new Vector2(700f, 1100f)));
 		Tap("WrongModeOk");
 		Host.Run(1f);
 		Assert.Equal(reply, Text());
-		Assert.Equal(power, PlayerPrefs.GetFloat("Power"), 3);
+		Assert.Equal(power, Power("PowerGaugeHide"), 3);
 	}
 }
