@@ -55,6 +55,7 @@ public static class GameScene
 			GameObject trigger = Obj("Trigger", go);
 			trigger.transform.localPosition = new Vector3(120f, 80f, 0f);
 			trigger.AddComponent<BoxCollider>();
+			trigger.AddComponent<UIWidget>();		// invisible; its depth ranks the tap
 			trigger.AddComponent<TouchAction>();
 			Bm(trigger, "setWrongModeTrue");
 			Sprite(Obj("Circle", go)).enabled = false;
@@ -64,6 +65,8 @@ public static class GameScene
 		for (int n = 1; n <= 24; n++) Host.RegisterPrefab("ZmItem/Item" + n, go => Sprite(go));
 		foreach (int n in new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 66 })
 			Host.RegisterPrefab("ZmItem/Chara" + n, go => Sprite(go));
+		// drawn in front of the Mask (79), which blocks the screen during talks and while the file is open
+		foreach (string p in new[] { "File", "FileIcon", "QuestionMenu", "WrongMode" }) Front((GameObject)Resources.Load(p));
 	}
 
 	static void Build()
@@ -168,6 +171,12 @@ public static class GameScene
 	// ---- helpers ----
 
 	static UISprite Sprite(GameObject go) { return go.AddComponent<UISprite>(); }
+
+	static void Front(GameObject go)
+	{
+		foreach (UIWidget w in go.GetComponents<UIWidget>()) w.depth = 80;
+		foreach (Transform t in go.transform) Front(t.gameObject);
+	}
 
 	static UILabel Label(GameObject go) { return go.AddComponent<UILabel>(); }
 

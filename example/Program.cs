@@ -11,7 +11,7 @@ static class Program
 {
 	public const string BlockerName = "AllNotActive";
 
-	const string Help = "commands: tap NAME | wait SECONDS | pause | resume | stage N | scene NAME | continue | show | quit";
+	const string Help = "commands: tap NAME [X Y] | wait SECONDS | pause | resume | stage N | scene NAME | continue | show | quit";
 
 	static int Main(string[] args)
 	{
@@ -41,7 +41,7 @@ static class Program
 			switch (w[0])
 			{
 				case "tap": Tap(arg); break;
-				case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+				case "wait": Host.Run(Num(arg)); break;
 				case "pause": Host.Pause(true); break;
 				case "resume": Host.Pause(false); break;
 				case "stage":
@@ -74,13 +74,28 @@ static class Program
 		return 0;
 	}
 
-	// NGUI sends OnClick to the front-most collider: the input blocker while it is up
-	static void Tap(string name)
+	// NGUI sends OnClick to the front-most collider: the input blocker while it is up, or the Mask
+	// (GameManager.goMask) while its collider is on and its depth is above the tapped widget's.
+	// "NAME X Y" taps at that screen position.
+	static void Tap(string arg)
 	{
+		string[] a = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string name = a.Length == 3 ? a[0] : arg;
+		GameObject go = GameObject.Find(name), mask = GameObject.Find("Mask");
 		if (GameObject.Find(BlockerName) != null && name != BlockerName)
 			Console.WriteLine("tap " + name + ": caught by " + BlockerName);
-		else if (!Host.Tap(name))
+		else if (go != null && mask != null && go != mask && mask.GetComponent<BoxCollider>().enabled && Depth(mask) > Depth(go))
+			Console.WriteLine("tap " + name + ": caught by Mask");
+		else if (!(a.Length == 3 ? Host.Tap(name, new Vector2(Num(a[1]), Num(a[2]))) : Host.Tap(name)))
 			Console.WriteLine("tap " + name + ": nothing took it");
+	}
+
+	static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static int Depth(GameObject go)
+	{
+		UIWidget w = go.GetComponent<UIWidget>();
+		return w != null ? w.depth : 0;
 	}
 
 	// the hierarchy view: the scene, then each active object with its label, sprite and fill

@@ -38,8 +38,19 @@ public static class StagePrefabs
 			});
 		for (int n = 1; n <= 7; n++) Host.RegisterPrefab("NowPlacePanel" + n, go => go.tag = "NowPlacePanel");
 		foreach (int n in new[] { 4, 7, 9, 10, 11, 12, 13, 17, 18, 19 }) Host.RegisterPrefab("ZmItem" + n + "PicDetail", go => { });
-		foreach (string p in new[] { "MabutaWidget", "Bg_still/bg_taikukan", "Bg_still/bg_sityoukaku", "Bg_still/bg_sityoukakusitu3", "Bg_still/bg_town" })
+		foreach (string p in new[] { "Bg_still/bg_taikukan", "Bg_still/bg_sityoukaku", "Bg_still/bg_sityoukakusitu3", "Bg_still/bg_town" })
 			Host.RegisterPrefab(p, go => { });
+		// the eyelids over the classroom (Stg7 scToKyousitu1/2): Mabataki switches the eye's
+		// UISpriteAnimation off and, 14–15 s later, on again; "mabuta" (no 2 or 3) blinks after 0.9 s
+		Host.RegisterPrefab("MabutaWidget", go => {
+			go.AddComponent<UISprite>().spriteName = "mabuta";
+			var eye = new GameObject("Eye");
+			eye.transform.SetParent(go.transform, false);
+			eye.AddComponent<UISprite>().spriteName = "eye";
+			Mabataki m = go.AddComponent<Mabataki>();
+			m.goNicsEye = eye;
+			m.uisaNicsEye = eye.AddComponent<UISpriteAnimation>();
+		});
 
 		// sprites with an alpha tween (1 s): from, to, and whether it runs from the start
 		Host.RegisterPrefab("Bg_still/bg_kabin", go => Scenes.Fade(go, 0f, 1f, false));		// Stg6 scKaisou starts it

@@ -1,7 +1,9 @@
 // Stand-in for Unity's AudioClip and AudioSource: a clip is a name and a length read from its WAV
 // header; a source plays it silently and counts as playing until the clip's length has passed in
-// game time, or until stopped if it loops.
+// game time, or until stopped if it loops. Each start and stop prints one line.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace UnityEngine
@@ -33,6 +35,7 @@ namespace UnityEngine
 		public bool loop;
 		bool playing;
 		double startTime;
+		static readonly List<AudioSource> sounding = new List<AudioSource>();
 
 		public bool isPlaying
 		{
@@ -43,8 +46,22 @@ namespace UnityEngine
 		{
 			playing = clip != null;
 			startTime = Host.time;
+			if (!playing) return;
+			Console.WriteLine("[Audio] " + clip.name + " playing (volume " + volume.ToString("0.##", CultureInfo.InvariantCulture) + ", " + (loop ? "loop" : "once") + ")");
+			if (!sounding.Contains(this)) sounding.Add(this);
 		}
 
-		public void Stop() { playing = false; }
+		public void Stop()
+		{
+			if (sounding.Remove(this)) Console.WriteLine("[Audio] " + clip.name + " stopped");
+			playing = false;
+		}
+
+		// each frame: a clip whose length has passed has stopped
+		internal static void Frame()
+		{
+			foreach (AudioSource s in sounding.ToArray())
+				if (!s.isPlaying) s.Stop();
+		}
 	}
 }

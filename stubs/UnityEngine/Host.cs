@@ -61,6 +61,7 @@ namespace UnityEngine
 			WWW.AwaitPending(FrameStep);
 			frame++;
 			time += FrameStep * Time.timeScale;
+			AudioSource.Frame();
 			for (bool again = true; again;)
 			{
 				again = false;
