@@ -24,17 +24,11 @@ namespace GoogleMobileAds.Api
 
 	public enum AdPosition
 	{
-		Top,
 		Bottom,
-		TopLeft,
-		TopRight,
-		BottomLeft,
-		BottomRight,
 		Center,
 	}
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message { get; set; }
 	}
 }

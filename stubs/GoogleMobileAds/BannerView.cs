@@ -20,7 +20,6 @@ namespace GoogleMobileAds.Api
 		public string AdUnitId { get; private set; }
 		public AdSize Size { get; private set; }
 		public AdPosition Position { get; private set; }
-		public bool IsLoaded { get; private set; }
 		public bool IsShown { get; private set; }
 
 		public BannerView(string adUnitId, AdSize size, AdPosition position)
@@ -33,7 +32,6 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			IsLoaded = true;
 			Console.WriteLine("[AdMob] banner " + AdUnitId + " loaded (" + Size + ", " + Position + ")");
 			if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
 		}
@@ -53,7 +51,6 @@ namespace GoogleMobileAds.Api
 		public void Destroy()
 		{
 			IsShown = false;
-			IsLoaded = false;
 			Console.WriteLine("[AdMob] banner " + AdUnitId + " destroyed");
 		}
 	}
