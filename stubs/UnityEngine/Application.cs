@@ -31,12 +31,6 @@ namespace UnityEngine
 			Directory.CreateDirectory(path);
 			return path;
 		}
-
-		public static void Quit()
-		{
-			Console.WriteLine("[Unity] quit");
-			Host.Quit();
-		}
 	}
 
 	public static class Time

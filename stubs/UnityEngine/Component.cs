@@ -15,12 +15,6 @@ namespace UnityEngine
 			set { go.name = value; }
 		}
 
-		public string tag
-		{
-			get { return go.tag; }
-			set { go.tag = value; }
-		}
-
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 	}
 

@@ -101,7 +101,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void SendMessage(string methodName) { Send(methodName, null, true); }
 		public void SendMessage(string methodName, object value) { Send(methodName, value, true); }
 
 		// to every behaviour that has the method; true when one had it
