@@ -17,7 +17,6 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
 	public AdfurikunMovieRewardConfig config = new AdfurikunMovieRewardConfig();
 
 	readonly HashSet<string> mPrepared = new HashSet<string>();
-	GameObject mSrcObject;
 
 	public void initializeMovieReward(string appId)
 	{
@@ -27,7 +26,6 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
 
 	public void setMovieRewardSrcObject(GameObject srcObject)
 	{
-		mSrcObject = srcObject;
 		Console.WriteLine("[Adfurikun] callbacks go to " + srcObject.name);
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for NGUI's UICamera: the event camera. lastTouchPosition is the screen position of the
 // last tap (the host sets it when it delivers a tap); currentCamera is the camera that saw it, made
-// on first use if none was set.
+// on first use.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -16,6 +16,5 @@ public class UICamera : MonoBehaviour
 			if (mCamera == null) mCamera = new GameObject("UICamera").AddComponent<Camera>();
 			return mCamera;
 		}
-		set { mCamera = value; }
 	}
 }

@@ -6,8 +6,6 @@ using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
-	Action<string> mCallback;
-
 	public string Url { get; private set; }
 	public int MarginLeft { get; private set; }
 	public int MarginTop { get; private set; }
@@ -15,10 +13,9 @@ public class WebViewObject : MonoBehaviour
 	public int MarginBottom { get; private set; }
 	public bool Visible { get; private set; }
 
-	// cb receives the messages the page sends to the game.
+	// cb would receive the messages the page sends to the game; none come here.
 	public void Init(Action<string> cb)
 	{
-		mCallback = cb;
 		Console.WriteLine("[WebView] init");
 	}
 
