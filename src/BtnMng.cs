@@ -9,7 +9,6 @@ public class BtnMng : MonoBehaviour
 	public string				strFuncName;										// 呼ぶ関数名
 	public MyDT.EnumBtnTarget	eBtnTarget = MyDT.EnumBtnTarget.SceneManager;		// 対象Mgr
 	public string[]				strArrArg;											// 関数に渡す引数
-	public bool					bFlg;												// setBm の第5引数（保持のみ）
 
 	void OnClick()
 	{

@@ -49,7 +49,6 @@ namespace MyLib
 			C_BtnMng.strFuncName = strFuncName;
 			C_BtnMng.eBtnTarget = eTarget;
 			C_BtnMng.strArrArg = strArrArg;
-			C_BtnMng.bFlg = bFlg;
 		}
 	}
 }
