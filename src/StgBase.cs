@@ -884,7 +884,6 @@ public class StgBase : MonoBehaviour {
 			return;
 		}
 		bStartEvent2 = false;
-		PPManager.instance.setPPEventStatus(2);
 		StartCoroutine("scEventStart2", 3.0f);
 	}
 	#endregion
@@ -1031,7 +1030,6 @@ public class StgBase : MonoBehaviour {
 		if (bChara) {
 			strCharaSelectNum = strName;
 			strFileNum = strName.Replace("Chara", string.Empty);
-			bCharaSelect = true;
 			goCharaBoxSelect = goSelect;
 		} else {
 			strItemSelectNum = strName;
@@ -1061,7 +1059,6 @@ public class StgBase : MonoBehaviour {
 		strItemSelectNum = null;
 		strCharaSelectNum = null;
 		bItemSelect = false;
-		bCharaSelect = false;
 		iClickCount = 1;
 	}
 
