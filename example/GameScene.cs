@@ -17,16 +17,16 @@ public static class GameScene
 			Obj("CharaBox", go, false);
 			Sprite(Obj("ItemBoxSelect", go)).enabled = false;
 			Sprite(Obj("CharaBoxSelect", go)).enabled = false;
-			Button("ItemTab", go, "setFileTab", "Item");
-			Button("CharaTab", go, "setFileTab", "Chara");
-			Button("FileClose", go, "resetToFileMenu");
-			Button("FileAsk", go, "setFileAsk");
+			Sprite(Button("ItemTab", go, "setFileTab", "Item"));
+			Sprite(Button("CharaTab", go, "setFileTab", "Chara"));
+			Sprite(Button("FileClose", go, "resetToFileMenu"));
+			Sprite(Button("FileAsk", go, "setFileAsk"));
 		});
 		Host.RegisterPrefab("FileIcon", go => { Sprite(go); go.AddComponent<BoxCollider>(); });
 		Host.RegisterPrefab("ToMoveStg1", go => {
 			go.tag = "ToMoveMenu";
 			for (int n = 1; n <= 4; n++) Place(go, n, n == 1);
-			Button("MoveBack", go, "resetMoveMenu");
+			Sprite(Button("MoveBack", go, "resetMoveMenu"));
 		});
 		Host.RegisterPrefab("ToMoveStg2", go => {
 			go.tag = "ToMoveMenu";
@@ -45,7 +45,12 @@ public static class GameScene
 		});
 		Host.RegisterPrefab("QuestionMenu", go => {
 			Label(Obj("QuestionText", go));
-			for (int n = 1; n <= 4; n++) Label(Obj("QuestionText" + n, Button("QuestionAns" + n, go, "setQuestionSelect", n.ToString())));
+			for (int n = 1; n <= 4; n++)
+			{
+				GameObject ans = Button("QuestionAns" + n, go, "setQuestionSelect", n.ToString());
+				Sprite(ans);
+				Label(Obj("QuestionText" + n, ans));
+			}
 		});
 		Host.RegisterPrefab("WrongMode", go => {
 			GameObject bg = Obj("Bg01", go);
@@ -56,10 +61,10 @@ public static class GameScene
 			trigger.transform.localPosition = new Vector3(120f, 80f, 0f);
 			trigger.AddComponent<BoxCollider>();
 			trigger.AddComponent<TouchAction>();
-			Bm(trigger, "setWrongModeTrue");
+			MyMethod.setBm(ref trigger, "setWrongModeTrue", MyDT.EnumBtnTarget.SceneManager, null, false);
 			Sprite(Obj("Circle", go)).enabled = false;
 			Label(Obj("WrongModeTitle", go)).enabled = false;
-			Button("WrongModeOk", go, "setWrongModeOk");
+			Sprite(Button("WrongModeOk", go, "setWrongModeOk"));
 		});
 		for (int n = 1; n <= 24; n++) Host.RegisterPrefab("ZmItem/Item" + n, go => Sprite(go));
 		foreach (int n in new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 66 })
@@ -109,9 +114,9 @@ public static class GameScene
 		comment.AddComponent<TweenAlpha>().enabled = false;
 
 		// footer buttons and the gauges
-		Button("ToMoveButton", ui, "setMoveMenuPlace");
-		Button("FileButton", ui, "setFileMenuOpt");
-		Button("SearchButton", ui, "setSearchMode");
+		Sprite(Button("ToMoveButton", ui, "setMoveMenuPlace"));
+		Sprite(Button("FileButton", ui, "setFileMenuOpt"));
+		Sprite(Button("SearchButton", ui, "setSearchMode"));
 		gm.goPowerGauge = Obj("PowerGauge", ui);
 		Sprite(gm.goPowerGauge);
 		gm.goPowerGaugeHide = Obj("PowerGaugeHide", ui);
@@ -120,11 +125,12 @@ public static class GameScene
 		// search mode
 		gm.goSerchMode = Obj("SerchMode", ui, false);
 		gm.goThinkButton = Button("ThinkButton", gm.goSerchMode, "setThinkComment");
+		Sprite(gm.goThinkButton);
 		gm.goThinkTitleText = Obj("ThinkTitleText", gm.goSerchMode);
 		Label(gm.goThinkTitleText).text = "考える";
 		Sprite(Obj("ThinkCheck", gm.goSerchMode)).enabled = false;
 		Sprite(Obj("SearchText", gm.goSerchMode));
-		Button("SearchBack", gm.goSerchMode, "resetSearchMode");
+		Sprite(Button("SearchBack", gm.goSerchMode, "resetSearchMode"));
 		gm.goSearchFrame = Obj("SearchFrame", ui, false);
 		Sprite(gm.goSearchFrame);
 
@@ -132,22 +138,25 @@ public static class GameScene
 		gm.goTalkMenu = Obj("TalkMenu", ui, false);
 		for (int n = 1; n <= 4; n++)
 		{
-			Label(Obj("TalkTitleText", Button("TalkTitle" + n, gm.goTalkMenu, "setCharaAction", n.ToString())));
+			GameObject title = Button("TalkTitle" + n, gm.goTalkMenu, "setCharaAction", n.ToString());
+			Sprite(title);
+			Label(Obj("TalkTitleText", title));
 			Sprite(Obj("Check" + n, gm.goTalkMenu)).enabled = false;
 		}
-		Button("TalkMenuBack", gm.goTalkMenu, "resetTalkMenu");
+		Sprite(Button("TalkMenuBack", gm.goTalkMenu, "resetTalkMenu"));
 
 		// zoomed item
 		gm.goZmItemBg = Obj("ZmItemBg", ui, false);
 		Sprite(gm.goZmItemBg);
 		gm.goBatuButton = Button("BatuButton", ui, "destroyZmItem");
+		Sprite(gm.goBatuButton);
 		gm.goBatuButton.SetActive(false);
 		gm.goZmFileLabelDetail = Obj("ZmFileLabelDetail", ui);
 		Label(gm.goZmFileLabelDetail).enabled = false;
 		Label(Obj("ZmCharaLabelTitle", ui));
 		Label(Obj("ZmCharaLabelTitle2", ui));
 		GameObject picButton = Button("ZmPicDetailButton", ui, "showPicDetail");
-		picButton.GetComponent<UISprite>().enabled = false;
+		Sprite(picButton).enabled = false;
 		picButton.GetComponent<BoxCollider>().enabled = false;
 		GameObject message = Obj("FileSelectMessage", ui);
 		Sprite(message).enabled = false;
@@ -171,26 +180,11 @@ public static class GameScene
 
 	static UILabel Label(GameObject go) { return go.AddComponent<UILabel>(); }
 
-	static void Bm(GameObject go, string func, params string[] args)
-	{
-		MyMethod.setBm(ref go, func, MyDT.EnumBtnTarget.SceneManager, args.Length > 0 ? args : null, false);
-	}
-
-	// a sprite with a collider calling func on the SceneManager
-	static GameObject Button(string name, GameObject parent, string func, params string[] args)
-	{
-		GameObject go = Obj(name, parent);
-		Sprite(go);
-		go.AddComponent<BoxCollider>();
-		Bm(go, func, args);
-		return go;
-	}
-
 	// a move button; 2–7 start off until the stage turns them on
 	static void Place(GameObject parent, int n, bool on)
 	{
 		GameObject go = Button("Place" + n, parent, "setMovePlace", n.ToString());
-		go.GetComponent<UISprite>().enabled = on;
+		Sprite(go).enabled = on;
 		go.GetComponent<BoxCollider>().enabled = on;
 	}
 }

@@ -84,7 +84,7 @@ static class Scenes
 		em.goAllNotActive = Blocker();
 		em.goReviewPopUp = Obj("ReviewPopUp", middle, false);
 		Button("ReviewClose", em.goReviewPopUp, "destroyPopUp");
-		em.BgBtnMng = Button("Bg", middle, "setBgMethod");
+		em.BgBtnMng = Button("Bg", middle, "setBgMethod").GetComponent<BtnMng>();
 		WebViewPanel(mgr);
 	}
 
@@ -94,7 +94,7 @@ static class Scenes
 		holder.AddComponent<greeWebView>();
 		GameObject canvas = Obj("Seec_Canvas");
 		Obj("Image", canvas, false);
-		Button("Button", canvas, "closeWebview").gameObject.SetActive(false);
+		Button("Button", canvas, "closeWebview").SetActive(false);
 		Obj("webViewMask").AddComponent<BoxCollider>().enabled = false;
 	}
 
@@ -116,14 +116,13 @@ static class Scenes
 		return go;
 	}
 
-	static BtnMng Button(string name, GameObject parent, string func)
+	// a collider calling func on the SceneManager
+	internal static GameObject Button(string name, GameObject parent, string func, params string[] args)
 	{
 		GameObject go = Obj(name, parent);
 		go.AddComponent<BoxCollider>();
-		BtnMng bm = go.AddComponent<BtnMng>();
-		bm.strFuncName = func;
-		bm.eBtnTarget = MyDT.EnumBtnTarget.SceneManager;
-		return bm;
+		MyMethod.setBm(ref go, func, MyDT.EnumBtnTarget.SceneManager, args.Length > 0 ? args : null, false);
+		return go;
 	}
 
 	internal static void Fade(GameObject go, float from, float to, bool running = false)
