@@ -1,4 +1,5 @@
-// Jobs 1–15 of DESIGN.md, each through the game's own classes as the start program joins them.
+// Ads, web view, sound, the start, game over and ending screens, scene changes, eye blink, tap marker,
+// typing and CSV reading, each through the game's own classes as the start program joins them.
 using System;
 using System.IO;
 using System.Linq;
@@ -28,7 +29,7 @@ public class GameTests
 		return data;
 	}
 
-	[Fact] // job 1
+	[Fact] // the ads-off setting
 	public void AdsOffSettingSurvivesANewAdsManager()
 	{
 		string data = Boot();
@@ -38,7 +39,7 @@ public class GameTests
 		Assert.False(AdsManager.instance.AdsViewFlg);
 	}
 
-	[Fact] // job 2
+	[Fact] // banners
 	public void BannersFollowTheRequestTheAdsOffSettingAndThePause()
 	{
 		Boot();
@@ -62,7 +63,7 @@ public class GameTests
 		Assert.False(BannerView.All[0].IsShown);
 	}
 
-	[Fact] // job 3
+	[Fact] // the interstitial
 	public void AClosedInterstitialIsReloaded()
 	{
 		Boot();
@@ -72,7 +73,7 @@ public class GameTests
 		Assert.True(InterstitialAd.All[1].IsLoaded());
 	}
 
-	[Fact] // job 4
+	[Fact] // the rewarded video
 	public void RewardedVideoPlaysOncePreparedWithOrWithoutReward()
 	{
 		Boot();
@@ -117,7 +118,7 @@ public class GameTests
 		public void Dispose() { listener.Close(); }
 	}
 
-	[Fact] // job 5
+	[Fact] // the remote ad settings
 	public void RemoteAdSettingsAreDownloadedCachedAndReadBack()
 	{
 		string data;
@@ -143,7 +144,7 @@ public class GameTests
 		Assert.Equal("http://a/", AdsManager.instance.webViewUrl);
 	}
 
-	[Fact] // job 6
+	[Fact] // the web-view panel
 	public void WebViewOpensAfterFourSecondsUnlessAdsAreOffAndCloses()
 	{
 		Boot();
@@ -181,7 +182,7 @@ public class GameTests
 		return AudioManager.instance.gameObject.GetComponents<AudioSource>().First(s => s.clip != null && s.clip.name == clip.name);
 	}
 
-	[Fact] // job 7
+	[Fact] // sound
 	public void SoundsPlayFadeStopByTypeAndAreDestroyed()
 	{
 		Boot();
@@ -218,7 +219,7 @@ public class GameTests
 		Assert.False(Source("mystery").isPlaying);
 	}
 
-	[Fact] // job 8
+	[Fact] // the stage start screen
 	public void StartScreenShowsTheStageAndLeadsToTheGameOrTheOpening()
 	{
 		Boot();
@@ -240,7 +241,7 @@ public class GameTests
 		Assert.Equal("Game", Application.loadedLevelName);
 	}
 
-	[Fact] // job 11
+	[Fact] // scene changes
 	public void LoadSceneLeadsOnToTheSceneNamed()
 	{
 		Boot();
@@ -253,7 +254,7 @@ public class GameTests
 		Assert.Equal("Title", Application.loadedLevelName);
 	}
 
-	[Fact] // job 9
+	[Fact] // the game over screen
 	public void GameOverKeepsTheClearCountAndCapsTheStage()
 	{
 		Boot();
@@ -270,7 +271,7 @@ public class GameTests
 		Assert.False(PlayerPrefs.HasKey("Start"));
 	}
 
-	[Theory] // job 10
+	[Theory] // the ending screen
 	[InlineData(8, 9)]
 	[InlineData(7, 7)]
 	public void EndingRaisesOnlyAClearCountOfEight(int before, int after)
@@ -287,7 +288,7 @@ public class GameTests
 		Assert.Equal("Title", Application.loadedLevelName);
 	}
 
-	[Fact] // job 12
+	[Fact] // eye blink
 	public void EyeBlinkPausesTheAnimationThenRestartsIt()
 	{
 		Boot();
@@ -320,7 +321,7 @@ public class GameTests
 		return gm;
 	}
 
-	[Fact] // job 13
+	[Fact] // the tap marker
 	public void TapMarkerFollowsTapsAboveTheLineAndSnapsNearIt()
 	{
 		Boot();
@@ -343,7 +344,7 @@ public class GameTests
 		Assert.False(bg.enabled || trigger.enabled);
 	}
 
-	[Fact] // job 14
+	[Fact] // typewriter text
 	public void TypingTextTypesALineWithBreaksThenClears()
 	{
 		Boot();
@@ -360,7 +361,7 @@ public class GameTests
 		Assert.False(tt.bAnimeStatus);
 	}
 
-	[Fact] // job 15
+	[Fact] // CSV reading
 	public void CsvGridKeepsQuotedCommasAndDoubledQuotes()
 	{
 		string[,] grid = MyLib.MyCSV.SplitCsvGrid("a,\"b,c\",\"d\"\"e\"\r\nf,,h\r\n");

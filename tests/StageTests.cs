@@ -1,4 +1,4 @@
-// Jobs 16–19 of DESIGN.md: stages 6–9 played through the Game scene as a player taps them, and the
+// Playing stages 6–9, new and resumed: through the Game scene as a player taps them, and the
 // rules of the talk engine (StgBase) they rest on. Row texts are the stage data's "StgN talk n".
 using System;
 using System.IO;
