@@ -163,6 +163,7 @@ public class StgBase : MonoBehaviour {
 		// やめても続きから遊べるように
 		PPManager.instance.setPP("Start", 1);
 		PPManager.instance.setPP("ChallengeStgNum", AppManager.instance.iChallengeStgNum);
+		PPManager.instance.setPP("ClearStgNum", PPManager.instance.iClearStgNum);
 
 		// 入る効果
 		setFadeOut();

@@ -125,7 +125,7 @@ public class GameTests
 		{
 			// newer version: downloaded, cached and recorded; the banner entry changes nothing
 			data = Boot(server.Url);
-			Host.Run(1f);
+			Host.Run(10f);		// the version, then the settings: AdsWWW waits up to fTimeOut (5 s) for each
 			Assert.Equal("http://a/", AdsManager.instance.webViewUrl);
 			Assert.Equal(3, AdsManager.instance.webViewFreq);
 			Assert.True(File.Exists(Path.Combine(Application.temporaryCachePath, "ads.json")));
@@ -134,12 +134,12 @@ public class GameTests
 			// version not newer: the cached file, not the server's new one
 			server.Json = "[{\"adType\":\"webView\",\"webViewUrl\":\"http://c/\",\"frequency\":1}]";
 			Boot(server.Url, data);
-			Host.Run(1f);
+			Host.Run(10f);
 			Assert.Equal("http://a/", AdsManager.instance.webViewUrl);
 		}
 		// server down with a cached version: the cache
 		Boot("http://127.0.0.1:1/", data);
-		Host.Run(1f);
+		Host.Run(10f);
 		Assert.Equal("http://a/", AdsManager.instance.webViewUrl);
 	}
 
@@ -229,6 +229,8 @@ public class GameTests
 		Host.Run(1.5f);
 		Assert.Equal("Opening", Application.loadedLevelName);
 
+		// a later stage: the start wipes the saved data but keeps the clear count
+		PPManager.instance.setPP("ClearStgNum", 5);
 		AppManager.instance.iChallengeStgNum = 6;
 		Host.LoadScene("GameStart");
 		Host.Frame();
@@ -238,6 +240,7 @@ public class GameTests
 		Assert.True(Host.Tap("StartButton"));
 		Host.Run(1.5f);
 		Assert.Equal("Game", Application.loadedLevelName);
+		Assert.Equal(5, PlayerPrefs.GetInt("ClearStgNum"));
 	}
 
 	[Fact] // job 11

@@ -170,6 +170,32 @@ public class StageTests : IDisposable
 	}
 
 	[Fact]
+	public void Stage6AResumeAtTheSaveOnATalksLastRowHoldsWhatTheTalkGave()
+	{
+		Resume(6, 435, 5, 1f, "FirstPlace5", "UseItem17", "HaveItem17");
+		for (int i = 0; i < 36; i++) { Host.Run(1f); Tap("Tap"); }
+		Host.Run(1f);
+		Assert.Equal("Stg6 talk 471", Text());
+
+		Host.Quit();
+		Boot(Application.persistentDataPath);
+		Continue();
+		Assert.False(Talking());
+		Assert.Equal(18, PlayerPrefs.GetInt("HaveItem18"));
+	}
+
+	[Fact]
+	public void Stage8TheFilesFullPictureOpensOutsideSearchMode()
+	{
+		Resume(8, 264, 5, 1f, "FirstPlace5");
+		Tap("FileButton");
+		Tap("Item7icon(Clone)");
+		Tap("Item7icon(Clone)");
+		Tap("ZmPicDetailButton");
+		Assert.NotNull(GameObject.Find("ZmItem7PicDetail(Clone)"));
+	}
+
+	[Fact]
 	public void Stage8TheDoorsCommonTalkEndsAt332AndTalk272PassesItToTheEnd()
 	{
 		Resume(8, 264, 5, 1f, "FirstPlace5");
