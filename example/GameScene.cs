@@ -148,18 +148,20 @@ public static class GameScene
 		}
 		Sprite(Button("TalkMenuBack", gm.goTalkMenu, "resetTalkMenu"));
 
-		// zoomed item
+		// zoomed item, in front of the Mask as the file is: it opens from the file and closes back to it
 		gm.goZmItemBg = Obj("ZmItemBg", ui, false);
-		Sprite(gm.goZmItemBg);
+		Sprite(gm.goZmItemBg).depth = 80;
 		gm.goBatuButton = Button("BatuButton", ui, "destroyZmItem");
-		Sprite(gm.goBatuButton);
+		Sprite(gm.goBatuButton).depth = 80;
 		gm.goBatuButton.SetActive(false);
 		gm.goZmFileLabelDetail = Obj("ZmFileLabelDetail", ui);
 		Label(gm.goZmFileLabelDetail).enabled = false;
 		Label(Obj("ZmCharaLabelTitle", ui));
 		Label(Obj("ZmCharaLabelTitle2", ui));
 		GameObject picButton = Button("ZmPicDetailButton", ui, "showPicDetail");
-		Sprite(picButton).enabled = false;
+		UISprite picSprite = Sprite(picButton);
+		picSprite.depth = 80;
+		picSprite.enabled = false;
 		picButton.GetComponent<BoxCollider>().enabled = false;
 		GameObject message = Obj("FileSelectMessage", ui);
 		Sprite(message).enabled = false;

@@ -37,7 +37,9 @@ public static class StagePrefabs
 				go.AddComponent<BoxCollider>();
 			});
 		for (int n = 1; n <= 7; n++) Host.RegisterPrefab("NowPlacePanel" + n, go => go.tag = "NowPlacePanel");
-		foreach (int n in new[] { 4, 7, 9, 10, 11, 12, 13, 17, 18, 19 }) Host.RegisterPrefab("ZmItem" + n + "PicDetail", go => { });
+		// full pictures, over the gray screen that showPicDetail raises to 6004; a tap closes them
+		foreach (int n in new[] { 4, 7, 9, 10, 11, 12, 13, 17, 18, 19 })
+			Host.RegisterPrefab("ZmItem" + n + "PicDetail", go => go.AddComponent<UISprite>().depth = 6005);
 		foreach (string p in new[] { "Bg_still/bg_taikukan", "Bg_still/bg_sityoukaku", "Bg_still/bg_sityoukakusitu3", "Bg_still/bg_town" })
 			Host.RegisterPrefab(p, go => { });
 		// the eyelids over the classroom (Stg7 scToKyousitu1/2): Mabataki switches the eye's

@@ -333,11 +333,9 @@ public class Stg8 : StgBase {
 
 		bFileMenuActive = true;
 
-		if( !bSearchMode ) {
+		if( !bSearchMode && goChara != null ) {
 			setGrayScreen();
 			startGrayScreen();
-		}
-		if( !bSearchMode && goChara != null ) {
 			// Depth is 60 with Chara4 in place 1, during Chara6's third talk in place 5, or when
 			// Chara9 in place 4 can take Item16 (all three talks seen, Item16 held and unused).
 			// Teiji mode also uses 60, and everything else uses 69.

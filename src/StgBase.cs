@@ -770,6 +770,7 @@ public class StgBase : MonoBehaviour {
 	/// </summary>
 	protected void setTwoButtonColorGray() {
 		setButtonColor(goMoveButton, false);
+		setButtonColor(goFileButton, true);
 		setButtonColor(goSearchButton, false);
 	}
 
@@ -1020,6 +1021,8 @@ public class StgBase : MonoBehaviour {
 			goIcon.GetComponent<BoxCollider>().enabled = false;
 			GC_ItemManager.setZmItem(strName);
 			bZmItemSelect = true;
+			setGrayScreen();
+			startGrayScreen();
 			GC_GameManager.goBatuButton.SetActive(true);
 			if (bChara) {
 				setCharaText(strName);

@@ -185,14 +185,20 @@ public class StageTests : IDisposable
 	}
 
 	[Fact]
-	public void Stage8TheFilesFullPictureOpensOutsideSearchMode()
+	public void Stage8InSearchModeTheFilesFullPictureOpensAndTheFileOpensAgain()
 	{
 		Resume(8, 264, 5, 1f, "FirstPlace5");
+		Tap("SearchButton");
 		Tap("FileButton");
 		Tap("Item7icon(Clone)");
 		Tap("Item7icon(Clone)");
 		Tap("ZmPicDetailButton");
 		Assert.NotNull(GameObject.Find("ZmItem7PicDetail(Clone)"));
+		Tap("ZmItem7PicDetail(Clone)");
+		Tap("BatuButton");
+		Tap("FileClose");
+		Tap("FileButton");
+		Assert.NotNull(GameObject.Find("File(Clone)"));
 	}
 
 	[Fact]
@@ -263,6 +269,24 @@ public class StageTests : IDisposable
 		Assert.Equal("Stg7 talk 146", Text());
 		Assert.Equal(0.8f, Power("PowerGaugeHide"), 3);
 		Assert.Equal(1f, PlayerPrefs.GetFloat("Power"), 3);		// Stg7 saves it with its next save point
+	}
+
+	[Fact]
+	public void Stage7AWrongAnswerTo255LeadsThroughItsPresentationBackTo224()
+	{
+		Resume(7, 224, 12, 1f);
+		Assert.Equal("Stg7 talk 232", EndTalk());
+		Tap("QuestionAns1");
+		Assert.Equal("Stg7 talk 255", EndTalk());
+		Tap("QuestionAns1");
+		Assert.Equal("Stg7 talk 265", EndTalk());
+		Host.Run(1f);
+		Tap("FileButton");
+		Tap("Item5icon(Clone)");
+		Tap("FileAsk");
+		Assert.Equal("Stg7 talk 279", EndTalk());
+		Host.Run(6f);		// the fade back
+		Assert.Equal("Stg7 talk 232", EndTalk());		// 224 … the question again
 	}
 
 	[Fact]
