@@ -211,7 +211,7 @@ public class AdsManager : MonoBehaviour
 			// Register for ad events.
             admob_bannerView[i].OnAdLoaded += HandleAdLoaded;
             admob_bannerView[i].OnAdFailedToLoad += HandleAdFailedToLoad;
-            admob_bannerView[i].OnAdLoaded += HandleAdOpened;
+            admob_bannerView[i].OnAdOpening += HandleAdOpened;
             admob_bannerView[i].OnAdClosed += HandleAdClosed;
             admob_bannerView[i].OnAdLeavingApplication += HandleAdLeftApplication;	
 			
@@ -227,9 +227,8 @@ public class AdsManager : MonoBehaviour
         // AndroidのみのアプリにはBuildSettingsでビルドターゲットをAndroidにして、UnityでせっていしているiOS広告ユニットIDは、インスペクタからはずす必要があります。
         string adUnitId = Android_admob_Interstitial;   // Android
 		
-		// The flag is false until the first close, so the first request has no earlier ad to
-		// destroy. After that it stays true and every request destroys the previous ad.
-		if( close_AdmobInterstitial ){
+		// Every request but the first destroys the previous ad, closed or not.
+		if( admob_interstitial != null ){
 			admob_interstitial.Destroy();
 		}
 		// Create an interstitial.

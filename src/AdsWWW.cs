@@ -64,11 +64,14 @@ public class AdsWWW : MonoBehaviour {
         }
         if( bDebugLog )	Debug.Log ("iFileVer => " + iFileVer);   
              
+        // A failed version request keeps the stored version.
+        int iWebVer = iFileVer;
         bool bChkLocal = false;
         bool bFileLoad = false;
         //リモートのファイルバージョンを取得、ネットが不安定で時間がかかる時はfTimeOut秒でタイムアウトする
         yield return StartCoroutine(ResponceCheckForTimeOutWWW(wwwVer, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
-        if (wwwVer.error != null)
+        // A request still unfinished at the timeout has no error yet, and fails as well.
+        if (!wwwVer.isDone || wwwVer.error != null)
         {
             if( bDebugLog )	Debug.Log ("Ver Connect Failded");
             //ネットないぜ・・・ローカルから取れるパリエーションを見る
@@ -86,7 +89,8 @@ public class AdsWWW : MonoBehaviour {
             if( bDebugLog )	Debug.Log ("Ver Connect Success");
             // The cache wins when the remote version is not newer. Stored 3 and remote 3 read the
             // cache, while remote 4 downloads.
-            if (int.Parse( wwwVer.text ) <= iFileVer)
+            iWebVer = int.Parse( wwwVer.text );
+            if (iWebVer <= iFileVer)
             {                
                 if( bDebugLog )	Debug.Log ("Local Success Start");
                 bChkLocal = true;
@@ -129,7 +133,7 @@ public class AdsWWW : MonoBehaviour {
             // downloaded again.
             wwwAds = new WWW(AdsManager.instance.C_AdsWWWInfo.URL + AdsManager.instance.C_AdsWWWInfo.Setting);
             yield return StartCoroutine(ResponceCheckForTimeOutWWW(wwwAds, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
-            if (wwwAds.error != null)
+            if (!wwwAds.isDone || wwwAds.error != null)
             {
                 if( bDebugLog )	Debug.Log ("Json Connect Failed");
                 yield break;
@@ -145,11 +149,11 @@ public class AdsWWW : MonoBehaviour {
             //バージョンを記録する
             if (AdsManager.instance.C_AdsWWWInfo.bModeDev)
             {
-                PlayerPrefs.SetInt("AdsVer_AndroidDev", int.Parse( wwwVer.text ) );
+                PlayerPrefs.SetInt("AdsVer_AndroidDev", iWebVer );
             }
             else
             {
-                PlayerPrefs.SetInt("AdsVer_AndroidPub", int.Parse( wwwVer.text ));
+                PlayerPrefs.SetInt("AdsVer_AndroidPub", iWebVer);
             }
             // The version is recorded only after a successful download and file write, so a failed
             // download keeps the old version and retries on the next launch.

@@ -17,6 +17,9 @@ public class AudioManager : MonoBehaviour
 	
 	// コルーチンで別の音を鳴らす処理をさせない為
 	int st_IECoroutineControlINDEX = MAX_SOUND;
+
+	// フェードアウト中の音の元の音量（中断したら戻す）、フェードアウト中でなければ -1
+	float st_IEStopVolume = -1f;
 	
 	class SoundClass
 	{
@@ -311,7 +314,9 @@ public class AudioManager : MonoBehaviour
 		
 		float fTimer = 0f;
 
-		float fDiffVol = fMaxVol - fMinVol;
+		// The fade starts from fMinVol, or from the current volume with bPause.
+		float fStartVol = C_SoundClass[Index].ASource.volume;
+		float fDiffVol = fMaxVol - fStartVol;
 		
 		while(true)
 		{
@@ -327,7 +332,7 @@ public class AudioManager : MonoBehaviour
 			}
 
 		// 音量制御
-			C_SoundClass[Index].ASource.volume = fTimer * fDiffVol / fTime;
+			C_SoundClass[Index].ASource.volume = fStartVol + fTimer * fDiffVol / fTime;
 	
 			yield return 0;
 		}
@@ -511,6 +516,14 @@ public class AudioManager : MonoBehaviour
 			StopCoroutine(IE_Coroutine);
 			IE_Coroutine = null;
 
+			// 中断したフェードアウトの音は止めて、音量を戻す
+			if(0f <= st_IEStopVolume)
+			{
+				C_SoundClass[st_IECoroutineControlINDEX].ASource.Stop();
+				C_SoundClass[st_IECoroutineControlINDEX].ASource.volume = st_IEStopVolume;
+				st_IEStopVolume = -1f;
+			}
+
 			// 再生中のIE_CoroutineのIndex値を無効値にする
 			st_IECoroutineControlINDEX = MAX_SOUND;
 		}
@@ -521,6 +534,7 @@ public class AudioManager : MonoBehaviour
 		// For example, StopTime 1 and volume 0.3 gives 0.15 after half a second.
 		float fStopTime = StopTime;
 		float fVol = C_SoundClass[Index].ASource.volume;
+		st_IEStopVolume = fVol;
 		
 		while(true)
 		{
@@ -546,6 +560,7 @@ public class AudioManager : MonoBehaviour
 		// level.
 		C_SoundClass[Index].ASource.Stop();
 		C_SoundClass[Index].ASource.volume = fVol;
+		st_IEStopVolume = -1f;
 	}
 	
 	

@@ -566,12 +566,12 @@ public class Stg6 : StgBase
     }
 
     protected override void ctrlGetChara(string strArrArg) {
-        // The duplicate check runs on the name as passed, before Chara2 is mapped to Chara13.
-        bCharaListContains = listChara.Contains(strArrArg);
         // Chara2 is filed as Chara13. setAddFile also lists Chara13 rather than Chara2.
         if (strArrArg == "Chara2") {
             strArrArg = "Chara13";
         }
+        // The duplicate check runs on the filed name.
+        bCharaListContains = listChara.Contains(strArrArg);
         if (!bCharaListContains) {
             listChara.Add(strArrArg);
         } else {
@@ -1461,6 +1461,7 @@ public class Stg6 : StgBase
                 break;
             case "Item4":
                 uilZmFileLabelDetail.text = "這是東校舍視聽教室的現場照片。";
+                bItemDetailPic4 = true;
                 break;
             case "Item5":
                 uilZmFileLabelDetail.text = "推定死亡時間為16點10分至18點20分。";

@@ -119,6 +119,7 @@ public class Stg8 : StgBase {
 		bTalk1Chara9Talked = PPManager.instance.getPPTalkedFlg("Talk1Chara9");
 		bTalk2Chara9Talked = PPManager.instance.getPPTalkedFlg("Talk2Chara9");
 		bTalk3Chara9Talked = PPManager.instance.getPPTalkedFlg("Talk3Chara9");
+		bTalk4Chara9Talked = PPManager.instance.getPPTalkedFlg("Talk4Chara9");
 		bTalk1Chara10Talked = PPManager.instance.getPPTalkedFlg("Talk1Chara10");
 		bTalk2Chara10Talked = PPManager.instance.getPPTalkedFlg("Talk2Chara10");
 		bTalk3Chara10Talked = PPManager.instance.getPPTalkedFlg("Talk3Chara10");
@@ -147,6 +148,11 @@ public class Stg8 : StgBase {
 			// talk on the next move, unless bAdUnityVideo is set.
 			if( iTalkSaveLastNum == 357 ) {
 				bDead = true;
+			}
+			// Resuming at the opening sets the black screen and the classroom as a fresh start does.
+			if( iTalkSaveLastNum == 1 ) {
+				setBottomObj( "Common/BlackScreen", ref goBlackScreenKyousitu );
+				setBottomObj( "Bg_still/Bg01", ref goBg01 );
 			}
 			chkAdUnityVideo();
 		}
@@ -1064,6 +1070,7 @@ public class Stg8 : StgBase {
 			break;
 		case "Item4":// 凶器の写真
 			uilZmFileLabelDetail.text = "這是東校舍視聽教室的現場照片。";
+			bItemDetailPic4 = true;
 			break;
 		case "Item5":
 			uilZmFileLabelDetail.text = "推定死亡時間為16點10分至18點20分。";
@@ -1523,7 +1530,7 @@ public class Stg8 : StgBase {
 			break;
 
 		case "6":
-			strLoadTalkFlg = "Talk4Chara5";
+			strLoadTalkFlg = "Talk4Chara6";
 			break;
 
 		case "9":
@@ -2239,9 +2246,9 @@ public class Stg8 : StgBase {
 		yield return new WaitForSeconds(fTime);
 		ctrlTalk( 3, true, true );
 		yield return new WaitForSeconds(fTime);
-		// goBlackScreen is destroyed one more fTime after talk 3 has started.
-		Destroy(goBlackScreen);
-		goBlackScreen = null;
+		// The classroom black screen is destroyed one more fTime after talk 3 has started.
+		Destroy(goBlackScreenKyousitu);
+		goBlackScreenKyousitu = null;
 	}
 
 	/* 場所5|視聴覚室の処理 */

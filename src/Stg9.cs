@@ -756,6 +756,7 @@ public class Stg9 : StgBase {
                 break;
             case "Item4":
                 uilZmFileLabelDetail.text = "這是東校舍視聽教室的現場照片。";
+                bItemDetailPic4 = true;
                 break;
             case "Item5":
                 uilZmFileLabelDetail.text = "推定死亡時間為16點10分至18點20分。";

@@ -85,7 +85,7 @@ public class TypingText : MonoBehaviour
 			{
 				// After the last letter, the prompt comes back only if a speed flag was set.
 				// bStgEnd keeps it hidden.
-				if (this.bLowSpeed || this.bHighSpeed || this.bNormalSpeed)
+				if ((this.bLowSpeed || this.bHighSpeed || this.bNormalSpeed) && !this.bStgEnd)
 				{
 					GC_GameManager.C_TalkObj.goTap.SetActive(true);
 				}

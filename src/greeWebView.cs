@@ -47,6 +47,8 @@ public class greeWebView : MonoBehaviour
     public void closeWebview()
     {
         webViewObject.SetVisibility(false);
+        Destroy(webViewObject.gameObject);
+        webViewObject = null;
         Destroy(goSeecCanvas);
         goSeecCanvas = null;
         GameObject.Find("webViewMask").GetComponent<BoxCollider>().enabled = false;

@@ -91,7 +91,7 @@ public class GameTests
 	sealed class AdsServer : IDisposable
 	{
 		readonly HttpListener listener = new HttpListener();
-		public string Url, Ver, Json;
+		public string Url, Ver, Json, Slow, Missing;		// a file answered after 6 s, a file answered 404
 
 		public AdsServer()
 		{
@@ -106,6 +106,8 @@ public class GameTests
 					while (true)
 					{
 						HttpListenerContext c = listener.GetContext();
+						if (Slow != null && c.Request.Url.AbsolutePath.EndsWith(Slow)) Thread.Sleep(6000);
+						if (Missing != null && c.Request.Url.AbsolutePath.EndsWith(Missing)) c.Response.StatusCode = 404;
 						byte[] body = Encoding.UTF8.GetBytes(c.Request.Url.AbsolutePath.EndsWith("ver.txt") ? Ver : Json);
 						c.Response.OutputStream.Write(body, 0, body.Length);
 						c.Response.Close();
@@ -137,11 +139,34 @@ public class GameTests
 			Boot(server.Url, data);
 			Host.Run(10f);
 			Assert.Equal("http://a/", AdsManager.instance.webViewUrl);
+
+			// a version answered after the time-out fails as a network error does: the cache
+			server.Slow = "ver.txt";
+			Boot(server.Url, data);
+			Host.Run(10f);
+			Assert.Equal("http://a/", AdsManager.instance.webViewUrl);
+
+			// a newer version whose settings come after the time-out: the cache and its version stay
+			server.Ver = "3";
+			server.Slow = "ads.json";
+			Boot(server.Url, data);
+			Host.Run(10f);
+			Assert.Equal(2, PlayerPrefs.GetInt("AdsVer_AndroidPub"));
+			Assert.Contains("http://a/", File.ReadAllText(Path.Combine(Application.temporaryCachePath, "ads.json")));
+
+			// no version and no cache: the settings are downloaded, and the stored version stays
+			server.Slow = null;
+			server.Missing = "ver.txt";
+			File.Delete(Path.Combine(Application.temporaryCachePath, "ads.json"));
+			Boot(server.Url, data);
+			Host.Run(10f);
+			Assert.Equal("http://c/", AdsManager.instance.webViewUrl);
+			Assert.Equal(2, PlayerPrefs.GetInt("AdsVer_AndroidPub"));
 		}
 		// server down with a cached version: the cache
 		Boot("http://127.0.0.1:1/", data);
 		Host.Run(10f);
-		Assert.Equal("http://a/", AdsManager.instance.webViewUrl);
+		Assert.Equal("http://c/", AdsManager.instance.webViewUrl);
 	}
 
 	[Fact] // the web-view panel
@@ -191,9 +216,9 @@ public class GameTests
 		am._SetData("button", enumSoundType.SE, false, 1f, false);
 		Assert.Equal(0.5f, am._ReturnSoundLength("mystery"), 2);
 
-		am._PlayVolume("mystery", 0f, 0.8f, 1f);
+		am._PlayVolume("mystery", 0.2f, 0.8f, 1f);
 		Host.Run(0.5f);
-		Assert.Equal(0.4f, am._ReturnSoundVolume("mystery"), 1);
+		Assert.Equal(0.5f, am._ReturnSoundVolume("mystery"), 1);
 		Host.Run(0.6f);
 		Assert.Equal(0.8f, am._ReturnSoundVolume("mystery"), 3);
 
@@ -217,6 +242,16 @@ public class GameTests
 		Assert.Equal(0f, am._ReturnSoundLength("button"));
 		am._ALLSoundStop();
 		Assert.False(Source("mystery").isPlaying);
+
+		// a fade-out cut short by another sound's fade-out: its sound stops at its own volume
+		am._SetData("cancel", enumSoundType.SE, false, 1f, true);
+		am._Play("mystery");
+		am._StopEffect("mystery", 1f);
+		Host.Run(0.5f);
+		am._Play("cancel");
+		am._StopEffect("cancel", 1f);
+		Assert.False(Source("mystery").isPlaying);
+		Assert.Equal(0.8f, am._ReturnSoundVolume("mystery"), 3);
 	}
 
 	[Fact] // the stage start screen
@@ -371,5 +406,9 @@ public class GameTests
 		Assert.Equal(2, grid.GetLength(0));
 		Assert.Equal(new[] { "a", "b,c", "d\"e", "f", "", "h" },
 			new[] { grid[0, 0], grid[0, 1], grid[0, 2], grid[1, 0], grid[1, 1], grid[1, 2] });
+
+		// line feeds alone, and a last line without a line break: the same grid
+		grid = MyLib.MyCSV.SplitCsvGrid("a,b,c\nd,e,f");
+		Assert.Equal(new[] { "a", "b", "c", "d", "e", "f" }, grid.Cast<string>());
 	}
 }

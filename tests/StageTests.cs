@@ -142,7 +142,7 @@ public class StageTests : IDisposable
 		Assert.Equal("Stg8 talk 2", EndTalk());
 		Host.Run(2f);
 		Assert.Equal("Stg8 talk 3", Text());
-		Assert.Equal(0f, GameObject.Find("BlackScreen(Clone)").GetComponent<UISprite>().alpha);
+		Assert.Null(GameObject.Find("BlackScreen(Clone)"));		// lifted, then removed
 
 		Host.Quit();
 		Boot(data);
@@ -150,6 +150,13 @@ public class StageTests : IDisposable
 		Assert.NotNull(GameObject.Find("Bg01(Clone)"));
 		Host.Run(1f);
 		Assert.Equal("Stg8 talk 3", Text());
+
+		// quit during the opening: it resumes at talk 1 and talk 2 lifts the black screen as before
+		Resume(8, 1, 10, 1f);
+		Assert.Equal("Stg8 talk 2", EndTalk());
+		Host.Run(2f);
+		Assert.Equal("Stg8 talk 3", Text());
+		Assert.NotNull(GameObject.Find("Bg01(Clone)"));
 	}
 
 	[Fact]
@@ -199,6 +206,25 @@ public class StageTests : IDisposable
 		Tap("FileClose");
 		Tap("FileButton");
 		Assert.NotNull(GameObject.Find("File(Clone)"));
+	}
+
+	// the crime scene photo (Item4), zoomed in the file, has its full picture in every stage
+	[Theory]
+	[InlineData(6)]
+	[InlineData(7)]
+	[InlineData(8)]
+	[InlineData(9)]
+	public void TheCrimeScenePhotoOpensItsFullPicture(int s)
+	{
+		if (s == 6) Resume(6, 163, 1, 1f);
+		if (s == 7) { Resume(7, 71, 12, 1f); EndTalk(); Tap("QuestionAns3"); EndTalk(); }
+		if (s == 8) Resume(8, 264, 5, 1f, "FirstPlace5");
+		if (s == 9) { Resume(9, 139, 2, 1f); for (int i = 0; i < 9 && EndTalk() != "Stg9 talk 182"; i++) Host.Run(4f); }
+		Tap("FileButton");
+		Tap("Item4icon(Clone)");
+		Tap("Item4icon(Clone)");
+		Tap("ZmPicDetailButton");
+		Assert.NotNull(GameObject.Find("ZmItem4PicDetail(Clone)"));
 	}
 
 	[Fact]

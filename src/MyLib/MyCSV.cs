@@ -28,9 +28,9 @@ namespace MyLib
 		// CSVを解析して[行 列]で返す
 		public static string[,] SplitCsvGrid(string csvText)
 		{
-			// A trailing "\r" on a line is not removed here. The line regex treats it as a
-			// separator.
-			string[] lines = csvText.Split("\n"[0]);
+			// A trailing "\r" is removed from each line, and a last line without a line break is
+			// kept: the last element of lines is the empty rest after the final "\n".
+			string[] lines = (csvText.EndsWith("\n") ? csvText : csvText + "\n").Replace("\r\n", "\n").Split("\n"[0]);
 			
 			// 行数、列数の取得
 			int tColSize = 0;
@@ -42,13 +42,13 @@ namespace MyLib
 			int tRowSize = lines.Length;
 			
 			// 取得した行列数からレスポンスセル作成
-			string[,] grid = new string[tRowSize-1, tColSize-1];
+			string[,] grid = new string[tRowSize-1, tColSize];
 
 			// データ格納
 			for (int i = 0; i < tRowSize-1; ++i)
 			{
 				string[] tColmuns = SplitCsvLine(lines[i]);
-				for (int j = 0; j < tColmuns.Length-1; ++j)
+				for (int j = 0; j < tColmuns.Length; ++j)
 				{
 					grid[i,j] = tColmuns[j];
 					// Inside a quoted field, "" becomes ".
