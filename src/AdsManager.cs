@@ -61,7 +61,6 @@ public class AdsManager : MonoBehaviour
 
     private BannerView[]            admob_bannerView;
 	private InterstitialAd			admob_interstitial;
-	private bool					close_AdmobInterstitial = false;
 
 	#region --- AdMob ---
 
@@ -335,7 +334,6 @@ public class AdsManager : MonoBehaviour
 	public void HandleInterstitialClosed(object sender, System.EventArgs args)
 	{
 		// Reloads right after closing so the next ctrlShowInters has an ad ready.
-		close_AdmobInterstitial = true;
 		RequestInterstitial();
 	}
 
