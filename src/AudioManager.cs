@@ -314,7 +314,6 @@ public class AudioManager : MonoBehaviour
 		
 		float fTimer = 0f;
 
-		// The fade starts from fMinVol, or from the current volume with bPause.
 		float fStartVol = C_SoundClass[Index].ASource.volume;
 		float fDiffVol = fMaxVol - fStartVol;
 		
