@@ -1276,9 +1276,7 @@ public class Stg6 : StgBase
                 // The hidden gauge is rounded to two places before saving, so repeated 0.05 steps
                 // don't store float drift. Example: 0.7499999 is saved as 0.75.
                 float fTmpPower = GC_GameManager.goPowerGaugeHide.GetComponent<UISprite>().fillAmount;
-                double tempPower = fTmpPower;
-                double roundPower = Math.Round(tempPower, 2);
-                fTmpPower = (float) roundPower;
+                fTmpPower = (float) Math.Round(fTmpPower, 2);
                 PPManager.instance.setPPPower(fTmpPower);
                 break;
         }

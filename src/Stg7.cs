@@ -865,10 +865,7 @@ public class Stg7 : StgBase
 				// Power is taken from the hidden gauge, not the visible one. It is rounded to two
 				// decimals through double before storing, so 0.34999 is stored as 0.35.
 				float fPpPowerTmp = GC_GameManager.goPowerGaugeHide.GetComponent<UISprite>().fillAmount;
-				float tmp = fPpPowerTmp;
-                double tmp2 = tmp;
-                double tmp3 = System.Math.Round(tmp2, 2);
-                fPpPowerTmp = (float)tmp3;
+				fPpPowerTmp = (float)System.Math.Round(fPpPowerTmp, 2);
 				PPManager.instance.setPPPower(fPpPowerTmp);
 				break;
 		}

@@ -893,9 +893,7 @@ public class Stg8 : StgBase {
 			// The hidden gauge is rounded to two decimals before saving, so drift from repeated
 			// 0.05 drains is not stored, e.g. 0.6999999 becomes 0.7.
 			float gaugeAmount = GC_GameManager.goPowerGaugeHide.GetComponent<UISprite> ().fillAmount;
-			double gaugeTmp = (double)gaugeAmount;
-			double gaugeTmp2 = System.Math.Round( gaugeTmp, 2 );
-			gaugeAmount = (float)gaugeTmp2;
+			gaugeAmount = (float)System.Math.Round( gaugeAmount, 2 );
 			PPManager.instance.setPPPower(gaugeAmount);
 			break;
 		}
