@@ -2395,9 +2395,9 @@ public class Stg6 : StgBase
         // last stored entry in array order wins. If no key is found, the value stays at its
         // default of 0.
         for (int i = 0; i < iMaxSavePoint.Length; ++i) {
-            int loadTalkStg = PPManager.instance.getPPTalk("Talk" + iMaxSavePoint[i]);
-            if (loadTalkStg != (int) Stg_Flg.NewPlay) {
-                iTalkSaveLastNum = loadTalkStg;
+            int iLoadTalk = PPManager.instance.getPPTalk("Talk" + iMaxSavePoint[i]);
+            if (iLoadTalk != (int) Stg_Flg.NewPlay) {
+                iTalkSaveLastNum = iLoadTalk;
             }
         }
         // An empty, null or "StgEnd" flag cell at the resume row means there is no talk to
@@ -2426,8 +2426,8 @@ public class Stg6 : StgBase
     protected override void resetTalkSave() {
         // Deletes only the save point keys that hold a value.
         for (int i = 0; i < iMaxSavePoint.Length; ++i) {
-            int loadTalkStg = PPManager.instance.getPPTalk("Talk" + iMaxSavePoint[i]);
-            if (loadTalkStg != (int) Stg_Flg.NewPlay) {
+            int iLoadTalk = PPManager.instance.getPPTalk("Talk" + iMaxSavePoint[i]);
+            if (iLoadTalk != (int) Stg_Flg.NewPlay) {
                 PlayerPrefs.DeleteKey("Talk" + iMaxSavePoint[i].ToString());
             }
         }

@@ -344,10 +344,10 @@ public class Stg7 : StgBase
 		}
 
 		// GrayScreen(Clone) = Fileリストボタンのグレー用
-		GameObject goGrayScreenTmp1 = GameObject.Find("File(Clone)");
+		GameObject goFile = GameObject.Find("File(Clone)");
 		// While the File list is open it keeps its own gray screen. The tagged gray screens are
 		// removed only when "File(Clone)" is absent.
-		if(goGrayScreenTmp1 == null) {
+		if(goFile == null) {
 			MyMethod.setDestroyTag("GrayScreen");
 		}
 
@@ -356,13 +356,13 @@ public class Stg7 : StgBase
 			goItemBoxSelect.GetComponent<UISprite>().enabled = false;
 			// The icon is found by name from strItemSelectNum before that name is cleared below.
 			// The collider disabled on selection is re-enabled here.
-			GameObject goAisk = GameObject.Find(strItemSelectNum + "icon(Clone)");
-			goAisk.GetComponent<BoxCollider>().enabled = true;
+			GameObject goItemIcon = GameObject.Find(strItemSelectNum + "icon(Clone)");
+			goItemIcon.GetComponent<BoxCollider>().enabled = true;
 		}
 		if(goCharaBoxSelect != null) {
 			goCharaBoxSelect.GetComponent<UISprite>().enabled = false;
-			GameObject goBisk = GameObject.Find(strCharaSelectNum + "icon(Clone)");
-			goBisk.GetComponent<BoxCollider>().enabled = true;
+			GameObject goCharaIcon = GameObject.Find(strCharaSelectNum + "icon(Clone)");
+			goCharaIcon.GetComponent<BoxCollider>().enabled = true;
 		}
 		iClickCount = 1;
 		strItemSelectNum = null;

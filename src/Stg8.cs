@@ -1895,9 +1895,9 @@ public class Stg8 : StgBase {
 		// earlier one. With no save at all, iTalkSaveLastNum stays 0 and row 0 of the table is
 		// checked below.
 		for( int i = 0; i < iMaxSavePoint.Length; i++ ) {
-			int num = PPManager.instance.getPPTalk("Talk" + iMaxSavePoint[i]);
-			if( num != 0 ) {
-				iTalkSaveLastNum = num;
+			int iLoadTalk = PPManager.instance.getPPTalk("Talk" + iMaxSavePoint[i]);
+			if( iLoadTalk != 0 ) {
+				iTalkSaveLastNum = iLoadTalk;
 			}
 		}
 
@@ -1921,8 +1921,8 @@ public class Stg8 : StgBase {
 
 	protected override void resetTalkSave() {
 		for( int i = 0; i < iMaxSavePoint.Length; i++ ) {
-			int num = PPManager.instance.getPPTalk("Talk" + iMaxSavePoint[i]);
-			if( num != 0 ) {
+			int iLoadTalk = PPManager.instance.getPPTalk("Talk" + iMaxSavePoint[i]);
+			if( iLoadTalk != 0 ) {
 				// Deletes the raw PlayerPrefs key, e.g. "Talk357", only for save points that hold
 				// a value.
 				PlayerPrefs.DeleteKey ("Talk" + iMaxSavePoint[i].ToString());
@@ -2577,13 +2577,13 @@ public class Stg8 : StgBase {
 	}
 
 	protected void setNextTalkOpTaist( string[] strArrArg ) {
-		int number = int.Parse( strArrArg[0] );
+		int iTalkNo = int.Parse( strArrArg[0] );
 		// Taps during typing are ignored.
 		if( ttTypingText.bAnimeStatus ) {
 			return;
 		}
 		AudioManager.instance._Play("button");
-		ctrlTalkOpTeist( number );
+		ctrlTalkOpTeist( iTalkNo );
 	}
 
 	protected void setEndTalkOpTaist( string[] strArrArg ) {

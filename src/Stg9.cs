@@ -529,9 +529,9 @@ public class Stg9 : StgBase {
                 break;
             case "pera":
                 // "pera" is hidden and made untappable without any talk.
-                GameObject tmp = goBg.transform.FindChild("pera").gameObject;
-                tmp.GetComponent<UISprite>().enabled = false;
-                tmp.GetComponent<BoxCollider>().enabled = false;
+                GameObject goPera = goBg.transform.FindChild("pera").gameObject;
+                goPera.GetComponent<UISprite>().enabled = false;
+                goPera.GetComponent<BoxCollider>().enabled = false;
                 break;
 
 
