@@ -511,7 +511,7 @@ public class Stg6 : StgBase
 
         // Holds at most 24 items. At 24 or more, only the sound and the item text happen: nothing
         // is shown, added or saved.
-        if (listItem.Count < 24) {
+        if (listItem.Count < iMaxItem) {
             // 実物表示
             GC_ItemManager.setZmItem(strItemName);
             bZmItemSelect = true;

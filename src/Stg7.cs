@@ -104,7 +104,7 @@ public class Stg7 : StgBase
 
 		#region 初回OR2回目以降
 		// 途中セーブがあった場合
-		if(iFirstStartFlg == 1) {
+		if(iFirstStartFlg == (int)Stg_Flg.StgPlay) {
 			loadTalk();
 			// 1022 and 1037 are the talks setGameOver starts, so a save at either resumes into the
 			// game-over state.
@@ -154,7 +154,7 @@ public class Stg7 : StgBase
 		#endregion
 
 		// 背景に初着弾したとき(1830参照)
-		if (iFirstStartFlg == 0) {
+		if (iFirstStartFlg == (int)Stg_Flg.NewPlay) {
 			// アイテムの追加
 			setAddFile();
 
@@ -242,7 +242,7 @@ public class Stg7 : StgBase
 
 		// With 24 or more items, nothing is shown, added or saved. The get sound and label text
 		// above still run.
-		if(listItem.Count < 24) {		// アイテムリストが23以下のとき(No,24基本アイテム、探索場所削除するなら23？)
+		if(listItem.Count < iMaxItem) {		// アイテムリストが23以下のとき(No,24基本アイテム、探索場所削除するなら23？)
 			// 文字画面
 			GC_ItemManager.setZmItem(strItemName);
 			bZmItemSelect = true;
@@ -976,7 +976,7 @@ public class Stg7 : StgBase
 		}
 		// From challenge stage 5 on, the title labels are looked up under the chara-specific
 		// names.
-		if(AppManager.instance.iChallengeStgNum >= 5) {//マジックナンバー
+		if(AppManager.instance.iChallengeStgNum >= (int)Stg_Num.Stg5) {
 			goZmFileLabelTitle = GameObject.Find("ZmCharaLabelTitle");
 			goZmFileLabelTitle2 = GameObject.Find("ZmCharaLabelTitle2");
 		}
@@ -1357,7 +1357,7 @@ public class Stg7 : StgBase
 		}
 		// Column 6 of the saved row decides whether there is anything to replay. Empty, null or
 		// "StgEnd" leaves the talk unstarted and the mask collider untouched.
-		if(strStgLoadText[iTalkSaveLastNum,6] == string.Empty || strStgLoadText[iTalkSaveLastNum,6] == null || strStgLoadText[iTalkSaveLastNum,6] == "StgEnd") {
+		if(strStgLoadText[iTalkSaveLastNum, (int)eCommType.Enum_flg] == string.Empty || strStgLoadText[iTalkSaveLastNum, (int)eCommType.Enum_flg] == null || strStgLoadText[iTalkSaveLastNum, (int)eCommType.Enum_flg] == "StgEnd") {
 			return;
 		}
 		ctrlTalk(iTalkSaveLastNum,true,true);

@@ -141,7 +141,7 @@ public class Stg8 : StgBase {
 		setThinkUpdate();
 
 		// A value of 1 means resuming: the background and the last saved talk are restored.
-		if( iFirstStartFlg == 1 ) {
+		if( iFirstStartFlg == (int)Stg_Flg.StgPlay ) {
 			loadBg();
 			loadTalk();
 			// Resuming at talk 357 marks the player dead. scMoveStg turns that into the game over
@@ -175,7 +175,7 @@ public class Stg8 : StgBase {
 		}
 
 		/* 1回目の起動じゃない場合は重複するので処理を続けない */
-		if( iFirstStartFlg == 0 ) {
+		if( iFirstStartFlg == (int)Stg_Flg.NewPlay ) {
 			/* 手紙・アイテムorキャラ追加 */
 			setAddFile();
 
@@ -372,7 +372,7 @@ public class Stg8 : StgBase {
 		// Once the list holds 24 entries, the sound and the text are the only effect. A duplicate
 		// still opens the zoom view and gray screen, but it returns before saving or removing the
 		// scene object.
-		if( listItem.Count < 24 ) {
+		if( listItem.Count < iMaxItem ) {
 			GC_ItemManager.setZmItem(strItemName);
 			bZmItemSelect = true;
 			setGrayScreen();
@@ -1133,7 +1133,7 @@ public class Stg8 : StgBase {
 		}
 
 		// From challenge stage 5 on, the title labels are looked up again on every call.
-		if( AppManager.instance.iChallengeStgNum >= 5 ) {
+		if( AppManager.instance.iChallengeStgNum >= (int)Stg_Num.Stg5 ) {
 			goZmFileLabelTitle = GameObject.Find("ZmCharaLabelTitle");
 			goZmFileLabelTitle2 = GameObject.Find("ZmCharaLabelTitle2");
 		}
@@ -1903,7 +1903,7 @@ public class Stg8 : StgBase {
 
 		// Column 6 holds how the line continues ("Next", empty at the end of a talk, "StgEnd"). A
 		// save that sits on an ending line is not replayed.
-		if (strStgLoadText[iTalkSaveLastNum, 6] == string.Empty || strStgLoadText[iTalkSaveLastNum, 6] == null || strStgLoadText[iTalkSaveLastNum, 6] == "StgEnd") {
+		if (strStgLoadText[iTalkSaveLastNum, (int)eCommType.Enum_flg] == string.Empty || strStgLoadText[iTalkSaveLastNum, (int)eCommType.Enum_flg] == null || strStgLoadText[iTalkSaveLastNum, (int)eCommType.Enum_flg] == "StgEnd") {
 			return;
 		} else {
 			ctrlTalk( iTalkSaveLastNum, true, true );
@@ -2561,16 +2561,16 @@ public class Stg8 : StgBase {
 		}
 		setTypeingText( iTalkNo, strStgLoadText );
 		setFontColor( iTalkNo, strStgLoadText );
-		setBGM( strStgLoadText[ iTalkNo, 13 ] );
+		setBGM( strStgLoadText[ iTalkNo, (int)eCommType.Enum_bgm ] );
 		// Column 6 decides the tap: "Next" moves to iTalkNo+1, empty ends the sequence, and
 		// "StgEnd" ends the stage. No tap is bound while text is still typing.
-		if( strStgLoadText[iTalkNo,6] == "Next" && !ttTypingText.bAnimeStatus  ) {
+		if( strStgLoadText[iTalkNo, (int)eCommType.Enum_flg] == "Next" && !ttTypingText.bAnimeStatus  ) {
 			MyMethod.setBm( ref GC_GameManager.C_TalkObj.goTap, "setNextTalkOpTaist", EnumBtnTarget.SceneManager, new string[]{ (iTalkNo+1).ToString() }, false );
 
-		} else if( strStgLoadText[iTalkNo,6] == string.Empty && !ttTypingText.bAnimeStatus  ) {
+		} else if( strStgLoadText[iTalkNo, (int)eCommType.Enum_flg] == string.Empty && !ttTypingText.bAnimeStatus  ) {
 			MyMethod.setBm( ref GC_GameManager.C_TalkObj.goTap, "setEndTalkOpTaist", EnumBtnTarget.SceneManager, new string[]{ iTalkNo.ToString(), "0" }, false );
 
-		} else if( strStgLoadText[iTalkNo,6] == "StgEnd" && !ttTypingText.bAnimeStatus ) {
+		} else if( strStgLoadText[iTalkNo, (int)eCommType.Enum_flg] == "StgEnd" && !ttTypingText.bAnimeStatus ) {
 			setEndStg();
 			return;
 		}
@@ -2598,7 +2598,7 @@ public class Stg8 : StgBase {
 	protected override void setFontColor( int iTalkNo, string[ , ] strLoadText ) {
 		// A column 1 value of "11" shows the line in red with a black outline. Every other value
 		// shows it in white.
-		if( strLoadText[iTalkNo, 1] == "11" ) {
+		if( strLoadText[iTalkNo, (int)eCommType.Enum_color] == "11" ) {
 			GC_GameManager.C_TalkObj.uilFullLabel.color = new Color32( 255, 0, 0, 255 );
 			GC_GameManager.C_TalkObj.uilFullLabel.effectColor = new Color32( 0, 0, 0, 255 );
 		} else {

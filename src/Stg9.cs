@@ -76,7 +76,7 @@ public class Stg9 : StgBase {
         AudioManager.instance._Play("kanasimi");
         strNowBGM = "kanasimi";
         // Flag 1 restores the background and resumes the saved talk.
-        if (iFirstStartFlg == 1) {
+        if (iFirstStartFlg == (int)Stg_Flg.StgPlay) {
             loadBg();
 
             loadTalk();
@@ -98,7 +98,7 @@ public class Stg9 : StgBase {
         }
         // Flag 0 starts fresh on background 10. It saves talk 1 and think status 1, then plays
         // talk 1.
-        if (iFirstStartFlg == 0) {
+        if (iFirstStartFlg == (int)Stg_Flg.NewPlay) {
             setAddFile();
             iNowBg = 10;
             PPManager.instance.setPPTalk(1);
@@ -259,7 +259,7 @@ public class Stg9 : StgBase {
         setItemText(strItemName);                         //アイテムの情報を取得
         // Items are taken only while fewer than 24 are listed. At 24, only the sound and the
         // detail text change.
-        if (listItem.Count < 24) {                          //選択されていないとき
+        if (listItem.Count < iMaxItem) {                          //選択されていないとき
             //アイテム名から画像がもらえる
             GC_ItemManager.setZmItem(strItemName);
             bZmItemSelect = true;
@@ -821,7 +821,7 @@ public class Stg9 : StgBase {
             uilZmFileLabelDetail = GC_GameManager.goZmFileLabelDetail.GetComponent<UILabel>();
         }
         // The title labels are fetched only when iChallengeStgNum is 5 or more.
-        if (AppManager.instance.iChallengeStgNum >= 5) {
+        if (AppManager.instance.iChallengeStgNum >= (int)Stg_Num.Stg5) {
             goZmFileLabelTitle = GameObject.Find("ZmCharaLabelTitle");
             goZmFileLabelTitle2 = GameObject.Find("ZmCharaLabelTitle2");
 
@@ -1140,9 +1140,9 @@ public class Stg9 : StgBase {
         // Column 6 holds what follows a row: "Next", empty or "StgEnd", as read in
         // ctrlTalkOpTeist. A saved row whose column 6 is empty, null or "StgEnd" is not resumed,
         // and the chapter opens without a talk.
-        if (strStgLoadText[iTalkSaveLastNum,6] == string.Empty ||
-            strStgLoadText[iTalkSaveLastNum,6] == null||
-            strStgLoadText[iTalkSaveLastNum,6] == "StgEnd"
+        if (strStgLoadText[iTalkSaveLastNum, (int)eCommType.Enum_flg] == string.Empty ||
+            strStgLoadText[iTalkSaveLastNum, (int)eCommType.Enum_flg] == null||
+            strStgLoadText[iTalkSaveLastNum, (int)eCommType.Enum_flg] == "StgEnd"
             ) {//どれでもなかったら、続きでないと判断。
             return;
         }
@@ -1873,19 +1873,18 @@ public class Stg9 : StgBase {
         }
         setTypeingText(iTalkNo, strStgLoadText);
         setFontColor(iTalkNo, strStgLoadText);
-        // Column 8 is the sound effect, 13 the BGM, 11 the still and 7 the effect.
-        setSeAudio(strStgLoadText[iTalkNo, 8]);
-        setBGM(strStgLoadText[iTalkNo, 13]);
-        setStill(strStgLoadText[iTalkNo, 11]);
-        setEffect(strStgLoadText[iTalkNo, 7]);
+        setSeAudio(strStgLoadText[iTalkNo, (int)eCommType.Enum_se]);
+        setBGM(strStgLoadText[iTalkNo, (int)eCommType.Enum_bgm]);
+        setStill(strStgLoadText[iTalkNo, (int)eCommType.Enum_still]);
+        setEffect(strStgLoadText[iTalkNo, (int)eCommType.Enum_effect]);
         // Tap binding depends on column 6. "Next" moves to iTalkNo + 1, empty ends with this
         // number and "0", and "StgEnd" ends the stage. Nothing is bound while the typing animation
         // runs.
-        if (strStgLoadText[iTalkNo, 6] == "Next" && !ttTypingText.bAnimeStatus) {
+        if (strStgLoadText[iTalkNo, (int)eCommType.Enum_flg] == "Next" && !ttTypingText.bAnimeStatus) {
             MyLib.MyMethod.setBm(ref GC_GameManager.C_TalkObj.goTap, "setNextTalkOpTaist", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { (iTalkNo + 1).ToString() }, false);
-        } else if (strStgLoadText[iTalkNo, 6] == System.String.Empty && !ttTypingText.bAnimeStatus) {
+        } else if (strStgLoadText[iTalkNo, (int)eCommType.Enum_flg] == System.String.Empty && !ttTypingText.bAnimeStatus) {
             MyLib.MyMethod.setBm(ref GC_GameManager.C_TalkObj.goTap, "setEndTalkOpTaist", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { (iTalkNo).ToString(), "0" }, false);
-        } else if (strStgLoadText[iTalkNo, 6] == "StgEnd"&&!ttTypingText.bAnimeStatus) {
+        } else if (strStgLoadText[iTalkNo, (int)eCommType.Enum_flg] == "StgEnd"&&!ttTypingText.bAnimeStatus) {
             setEndStg();
             return;
         }
@@ -1920,7 +1919,7 @@ public class Stg9 : StgBase {
 
         // Rows whose column 1 is "11" are shown in red, and all others in white; both use a black
         // effect color.
-        if (strLoadText[iTalkNo, 1] == "11") {
+        if (strLoadText[iTalkNo, (int)eCommType.Enum_color] == "11") {
             GC_GameManager.C_TalkObj.uilFullLabel.color = new Color32(255, 0, 0, 255);
             GC_GameManager.C_TalkObj.uilFullLabel.effectColor = new Color32(0, 0, 0, 255);
         } else {

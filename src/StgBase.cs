@@ -124,7 +124,7 @@ public class StgBase : MonoBehaviour {
 	private bool bStartEvent2;					// 会話終了後にイベント2
 	private List<string> listAnsweredQuestion = new List<string>();	// 答えた設問（見出し）
 	private const int iCharaDepth = 65;			// キャラの深度（マスク64の上、グレー67・69の下）
-	private const int iMaxItem = 24;			// ファイルに入るアイテム数
+	protected const int iMaxItem = 24;			// ファイルに入るアイテム数
 	private const int iMaxChara = 66;			// キャラ番号（Chara66 まで）
 	private const int iLastStgNum = 9;			// 最後のステージ
 	#endregion
