@@ -375,7 +375,7 @@ public class Stg7 : StgBase
 	}
 	
 	/// <summary>
-	/// 背景をセットする(初回着弾時も有effect)
+	/// 背景をセットする(初回着弾時も有効)
 	/// </summary>
 	protected override void setPlace() {
 		switch(iNowBg) {
@@ -872,10 +872,10 @@ public class Stg7 : StgBase
 	}
 	
 	/// <summary>
-	/// setNormalMessageboxFunçãoするときにチェックマークresup
+	/// setNormalMessagebox関数するときにチェックマークリセット
 	/// </summary>
 	protected override void resetTalkMenuOpt() {
-		// チェックマークをresup
+		// チェックマークをリセット
 		GameObject.Find("Check1").GetComponent<UISprite>().enabled = false;
 		GameObject.Find("Check2").GetComponent<UISprite>().enabled = false;
 		GameObject.Find("Check3").GetComponent<UISprite>().enabled = false;
@@ -1022,7 +1022,7 @@ public class Stg7 : StgBase
 	}
 
 	/// <summary>
-	/// 事件発生時must見せたい画像をセットする
+	/// 事件発生時必ず見せたい画像をセットする
 	/// </summary>
 	protected override void setPicDetail(string itemName) {
 		if(goZmItemPicDetail == null) {
@@ -1366,7 +1366,7 @@ public class Stg7 : StgBase
 	}
 
 	/// <summary>
-	/// 間違えたStateのFunçãoをOption
+	/// 間違えたStateの関数をOption
 	/// </summary>
 	protected override void setWrongModeAnsOpt() {
 		// The default is a 5% loss. A set bTriggerPoint, which setWrongModeTrue sets, turns it
