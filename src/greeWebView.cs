@@ -6,10 +6,6 @@ public class greeWebView : MonoBehaviour
 
     private GameObject goSeecCanvas;
 
-    public greeWebView()
-    {
-    }
-
     private void Start()
     {
         goSeecCanvas = GameObject.Find("Seec_Canvas");
