@@ -1785,7 +1785,7 @@ public class Stg8 : StgBase {
 	protected override IEnumerator scPlace5Talk(float fTime) {
 		setButtonColorGray();
 		yield return new WaitForSeconds(2);
-		// Place 5's first-visit talk is 236, as in scMoveStg. Row 327 lies inside talk 272.
+		// Place 5's first-visit talk is 236, as in scMoveStg.
 		ctrlTalk( 236, true, true );
 		bFirstShowPlace5 = true;
 		PPManager.instance.setPPFirstPlace(5);
